@@ -1,0 +1,22 @@
+using System;
+
+public class DayTimeUtility
+{
+    public static int TimeEndOfDay()
+    {
+        DateTime now = GetTimeNow();
+        DateTime endOfDay = new DateTime(now.Year, now.Month, now.Day, 23, 59, 59, 999);
+        // Seconds left until 23:59:59.999 local time, truncated; e.g. 23:00:00 gives 3599.
+        return (int)(endOfDay - now).TotalSeconds;
+    }
+
+    public static DateTime GetTimeNow()
+    {
+        return DateTime.Now;
+    }
+
+    public static DateTime GetTimeNow(long ticks)
+    {
+        return new DateTime(ticks);
+    }
+}

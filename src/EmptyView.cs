@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to View; used as a blank screen.
+/// </summary>
+public class EmptyView : View {
+
+    public EmptyView()
+    {
+    }
+}

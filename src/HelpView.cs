@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class HelpView : View {
+
+	public HelpView() {
+	}
+
+
+	public void OnClose() {
+		SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.BACK);
+		// With no previous view, go to the empty view rather than INVALID.
+		if (ViewManager.GetPreviousView () != ViewIndex.INVALID) {
+			ViewManager.SwitchPrevious();
+		} else {
+			ViewManager.BackEmptyWithView (ViewIndex.EmptyView);
+		}
+	}
+
+}
