@@ -3,7 +3,7 @@ using IronSourceJSON;
 /// <summary>
 /// Lowercase ad format names; string equality is case-sensitive, so spelling must match exactly.
 /// </summary>
-public static class AdFormats
+public static class IronSourceAdUnits
 {
     public static string REWARDED_VIDEO
     {

@@ -9,7 +9,7 @@ using Random = UnityEngine.Random;
 /// Wraps ironSource ads; show paths return early when AdsManager reports that ad removal was
 /// bought.
 /// </summary>
-public class AdsController : SingletonMono<AdsManager>
+public class AdsController : SingletonMono<AdsController>
 {
     private Action<bool> _offerWallAvailableCallback;
     private Action<AdsManager.AdsVideoEndError> _videoCallback;

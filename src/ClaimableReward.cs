@@ -1,7 +1,7 @@
 /// <summary>
 /// A plain holder of a reward amount and whether it has been claimed.
 /// </summary>
-public class ClaimableReward
+public class DailyTaskData
 {
 	private int _number;
 

@@ -25,7 +25,7 @@ public class CounterKi : BaseSkill
 		_hitdata = owner.GetHitData(HitDataIndexName.COUNTER_ATK);
 	}
 
-	void OnParentLost(SpawnPool pool)
+	void OnSpawned(SpawnPool pool)
 	{
 		// Losing the parent despawns after lifeTime with no hit effect.
 		willHit = false;

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 [System.Serializable]
-public class DailyRewardEntry {
+public class DailyRewardConfigData {
     /// <summary>
     /// Excluded from serialization, so it reads 0 unless it is set at runtime.
     /// </summary>

@@ -129,7 +129,7 @@ public class DailyTaskPanel : MonoBehaviour {
 			// The task is marked claimed even for a reward type that adds nothing.
 			SingletonMono<DataManager>.I.ClaimedDailyMission(record.id);
 			// Claiming itself counts toward the CLAIM_DAILY_TASK mission.
-			SingletonMono<DataManager>.I.UpdateDailyMission(DailyTaskType.CLAIM_DAILY_TASK, 1);
+			SingletonMono<DataManager>.I.UpdateDailyMission((int)DailyTaskType.COMPLETE_ALL, 1);
 		} else {
 			return;
 		}

@@ -102,7 +102,7 @@ public class DataManager : SingletonMono<DataManager>
         for (int i = 0; i < configFighterRecords.Count; i++)
         {
             if (IsUnlockCharacter(configFighterRecords[i].name)) continue;
-            if (configFighterRecords[i].price_type == CurrencyType.ZENI && configFighterRecords[i].unlock_price == 0)
+            if (configFighterRecords[i].price_type == CurrencyType.ZENIE && configFighterRecords[i].unlock_price == 0)
             {
                 UnlockNewCharacter(configFighterRecords[i].price_type, configFighterRecords[i].unlock_price, configFighterRecords[i].name);
             }
@@ -175,7 +175,7 @@ public class DataManager : SingletonMono<DataManager>
         {
             saveData.diamond -= price;
         }
-        else if (type == CurrencyType.ZENI)
+        else if (type == CurrencyType.ZENIE)
         {
             saveData.zeni -= price;
         }

@@ -1,6 +1,6 @@
 using System;
 
-public class DayTimeUtility
+public class DateTimeHelper
 {
     public static int TimeEndOfDay()
     {

@@ -38,5 +38,6 @@ public enum DialogIndex
     PremiumVersionDialog = 32,
     BuyFighterDialog = 33,
     BuyDiamondPackDialog = 34,
-    BuyZenniPackDialog = 35
+    BuyZenniPackDialog = 35,
+    PackLockedDialog = 36
 }

@@ -120,7 +120,7 @@ public class GameManager : SingletonMono<GameManager>
         // Adventure, survival and tournament replace the npc picked above with their own choice.
         switch (gameMode)
         {
-            case GameMode.ADVENTURE:
+            case GameMode.ARCADE:
                 ChooseNpc();
                 break;
             case GameMode.VERSUS:

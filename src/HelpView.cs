@@ -9,7 +9,7 @@ public class HelpView : View {
 	public void OnClose() {
 		SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.BACK);
 		// With no previous view, go to the empty view rather than INVALID.
-		if (ViewManager.GetPreviousView () != ViewIndex.INVALID) {
+		if (ViewManager.GetPreviousView () != ViewIndex.None) {
 			ViewManager.SwitchPrevious();
 		} else {
 			ViewManager.BackEmptyWithView (ViewIndex.EmptyView);

@@ -1,4 +1,3 @@
-using Stat;
 using UnityEngine;
 using ControlFreak2;
 using TouchPhase = UnityEngine.TouchPhase;

@@ -20,7 +20,7 @@ public class KiBlast : BaseSkill
 	public float AutoScaleDelayTime = 0.5f;
 
 
-	void ResetOnSpawn (SpawnPool mypool)
+	void OnSpawned (SpawnPool mypool)
 	{
 		foundTarget = false;
 		// The pool despawns the projectile after lifeTime even if it never hits anything.
@@ -50,7 +50,7 @@ public class KiBlast : BaseSkill
 		selftrans = this.transform;
 	}
 
-	void ShowHitFxOnDespawn (SpawnPool thepool)
+	void OnDespawned (SpawnPool thepool)
 	{
 		if (foundTarget) {
 			Transform t = owner.effectSpam.SpawnPrefab (kiBlastHitData.hitFx);

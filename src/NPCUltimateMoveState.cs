@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ActionCode.Attributes;
 using UnityEngine;
 using UnityEngine.Events;
 

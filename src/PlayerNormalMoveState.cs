@@ -1,4 +1,3 @@
-using Stat;
 using UnityEngine;
 
 public class PlayerNormalMoveState : BasicState {

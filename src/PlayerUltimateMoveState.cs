@@ -1,5 +1,3 @@
-using Ez;
-using Stat;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -171,7 +169,7 @@ public class PlayerUltimateMoveState : BasicState {
 
         // The Unity object conversion makes this true only when the component is a KiBlast.
         if (superSkill as KiBlast) {
-            superSkill.SetHitData(HitDataIndexName.ULTIMATE_MOVE_0);
+            superSkill.SetHitData(HitDataIndexName.ULTIMATE_MOVE_0, 1);
         }
 
         // A projectile that persists is tracked with the aura effects so that ExitState despawns

@@ -65,11 +65,11 @@ public class PowerOrb : BaseSkill
 						m_casting = 1;
 						hit.parent.OnGetHit(hitData, targets[i].point);
 
-						var fx = m_owner.effectSpam.SpawnPrefab(hitData.hitFx);
+						var fx = owner.effectSpam.SpawnPrefab(hitData.hitFx);
 
 						fx.position = targets[i].point;
 						var prm = new SuperSkillReloadParam(true);
-						m_owner.currentState.ReloadState(prm);
+						owner.currentState.ReloadState(prm);
 
 
 					}
@@ -93,11 +93,11 @@ public class PowerOrb : BaseSkill
 
 	public override void StartSkill(BaseCharacter _owner)
 	{
-		// The base call runs first because m_owner is read right after it.
+		// The base call runs first because owner is read right after it.
 		base.StartSkill(_owner);
 
-		hitData = m_owner.GetHitData(HitDataIndexName.ULTIMATE_MOVE_0);
-		m_hitData = m_owner.GetHitData(HitDataIndexName.ULTIMATE_MOVE_1);
+		hitData = owner.GetHitData(HitDataIndexName.ULTIMATE_MOVE_0);
+		m_hitData = owner.GetHitData(HitDataIndexName.ULTIMATE_MOVE_1);
 
 		m_maximumSpeed = moveSpeed;
 		m_pushSpeed = 0;

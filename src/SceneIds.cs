@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Scene numbers by name; each name holds a distinct index.
 /// </summary>
-public class SceneIds
+public class SceneIndex
 {
     public static int BootScene = 0;
     public static int EmptyScene = 1;

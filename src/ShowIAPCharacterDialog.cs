@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Spine.Unity;
-using LinearLib.Unity;
 using UnityEngine.UI;
 
 public class ShowIAPCharacterDialog : BaseDialog

@@ -111,7 +111,7 @@ public class TournamentRewardView : View
                 {//success
                     Singleton<GameDataManager>.I.WatchAds("REBORN");
                     SingletonMono<DataManager>.I.ViewRewaredAds();
-                    SingletonMono<DataManager>.I.UpdateDailyMission((int)DailyMissionType.WATCH_ADS, 1);
+                    SingletonMono<DataManager>.I.UpdateDailyMission((int)DailyTaskType.VIDEO_ADS, 1);
 
                     // An ad revive passes 0.2f; a diamond revive passes 0.5f.
                     SingletonMono<InGameManager>.I.Reborn(0.2f);

@@ -25,4 +25,6 @@ public enum ViewIndex
     TournamentChooseFighterView,
     TournamentMainView,
     TournamentRewardView,
+    BossModeView,
+    SpecialEventView,
 }

@@ -19,7 +19,7 @@ namespace IronSourceJSON
 /// <summary>
 /// Holds one code and one text; every getter returns one of those two fields.
 /// </summary>
-public class ErrorInfo
+public class IronSourceError
 {
 
     private string description;

@@ -69,6 +69,14 @@ namespace RalraLia.Analytics
             }
         }
 
+        public void TrackEvent(string eventName, Dictionary<string, object> parameters)
+        {
+            if (app == null)
+            {
+                return;
+            }
+        }
+
         public void ApplicationOnPause(bool Paused)
         {
             if (app == null)

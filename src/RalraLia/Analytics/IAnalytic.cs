@@ -1,6 +1,6 @@
 namespace RalraLia.Analytics
 {
-	public interface IAnalytic
+	public interface IAnalytics
 	{
 		void Init();
 		void TrackEvent(string eventName);

@@ -1,0 +1,7 @@
+public partial class CasinoView
+{
+    private void GetRewardsData()
+    {
+        throw new System.NotImplementedException();
+    }
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class SingleMonoInstance<T> : MonoBehaviour where T : MonoBehaviour
+{
+}
