@@ -85,7 +85,19 @@ public class AnimationIndex
         TELEPORT_ATK_UP,
         TELEPORT_ATK_DOWN,
         TELEPORT_ATK_FORWARD,
-        TELEPORT_ATK_BACK
+        TELEPORT_ATK_BACK,
+        ATK_DOUBLE,
+        CHARGE_2,
+        CHARGE_ULTIMATE_MOVE_1,
+        CHARGE_ULTIMATE_MOVE_2,
+        COMBO_ATK_0,
+        HIT_DAZE_0,
+        HIT_FLY_REVERSE_1,
+        HIT_FORWARD_0,
+        HIT_GROUND_0,
+        HIT_PUNCH_HEAVY,
+        MOVE_FRONT,
+        ULTIMATE_MOVE_0_CHARGE
     }
 
     /// <summary>

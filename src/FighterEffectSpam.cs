@@ -74,7 +74,7 @@ public class FighterEffectSpam : MonoBehaviour
 		return effectPool.Spawn (prefab);
 	}
 
-	public void ShowAura (bool isShow, bool isOnGround, Color auraColor)
+	public void ShowAura (bool isShow, bool isOnGround = true, Color auraColor = default)
 	{
 		if (isShow) {
 			audioHandle.PlaySound (SoundIndex.KI_CHARGE_START);
@@ -196,7 +196,7 @@ public class FighterEffectSpam : MonoBehaviour
 		superAura.transform.SetParent (bodyRoot);
 	}
 
-	public void ShowAuraTranform (bool isShow, Color auraColor)
+	public void ShowAuraTranform (bool isShow, Color auraColor = default)
 	{
 		if (isShow) {
 			Transform trans = effectPool.Spawn (tranformAuraPrefab.prefab);

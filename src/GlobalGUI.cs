@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The loading screens and shared art that every scene uses.
+/// The loading screens and shared art that every scene uses. Its object, with the view and dialog
+/// managers under it, lives across scenes.
 /// </summary>
 public class GlobalGUI : SingletonMono<GlobalGUI>
 {
@@ -11,4 +12,9 @@ public class GlobalGUI : SingletonMono<GlobalGUI>
     public Material GrayscaleMaterial;
     public Sprite QuestionSprite;
     public Sprite PlayerTournamentBGSprite;
+
+    private void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
 }

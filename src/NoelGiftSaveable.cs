@@ -1,6 +1,6 @@
 using RalraLia;
 
-public class NoelGiftSaveable
+public class NoelGiftSaveable : ISaveData
 {
 	private NoelGiftManager.SaveData saveData;
 
@@ -9,6 +9,11 @@ public class NoelGiftSaveable
 	public object GetData()
 	{
 		return saveData;
+	}
+
+	public void SetData(string data)
+	{
+		saveData = string.IsNullOrEmpty(data) ? new NoelGiftManager.SaveData() : UnityEngine.JsonUtility.FromJson<NoelGiftManager.SaveData>(data);
 	}
 
 	public void RegisterSaveData()

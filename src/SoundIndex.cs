@@ -26,4 +26,13 @@ public enum SoundIndex
     COUNTER,
 
     GROUND_SMASH,
+    ATK_0,
+    ATK_7,
+    ATK_13,
+    AudioAttack1,
+    AudioSkill,
+    DASH,
+    SE103,
+    SE381,
+    SE436,
 }

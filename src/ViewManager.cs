@@ -1,34 +1,100 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
-/// Opens one view at a time and remembers the ones before it.
+/// Opens one view at a time and remembers the ones before it. A view's prefab is Resources
+/// "Views/" + its ViewIndex name; the view leaving is destroyed.
 /// </summary>
 public class ViewManager : SingletonMono<ViewManager>
 {
-    public ViewIndex currentViewIndex;
+    public ViewIndex currentViewIndex = ViewIndex.None;
+    private View currentView;
+    private readonly List<ViewIndex> history = new List<ViewIndex>();
 
     public static void SwitchView(ViewIndex viewIndex, Action callback = null)
     {
-        throw new NotImplementedException();
+        I.StartCoroutine(I.Switch(viewIndex, null, callback, true));
     }
 
     public static void SwitchPrevious(ViewParams viewParams = null, Action callback = null)
     {
-        throw new NotImplementedException();
+        ViewIndex previous = GetPreviousView();
+        if (previous == ViewIndex.None)
+        {
+            return;
+        }
+        I.history.RemoveAt(I.history.Count - 1);
+        I.StartCoroutine(I.Switch(previous, viewParams, callback, false));
     }
 
     public static void BackEmptyWithView(ViewIndex viewIndex, ViewParams viewParams = null, Action callback = null)
     {
-        throw new NotImplementedException();
+        I.history.Clear();
+        I.StartCoroutine(I.Switch(viewIndex, viewParams, callback, false));
     }
 
     public static void RefreshView()
     {
-        throw new NotImplementedException();
+        if (I.currentView != null)
+        {
+            I.currentView.Refresh();
+        }
     }
 
     public static ViewIndex GetPreviousView()
     {
-        throw new NotImplementedException();
+        return I.history.Count > 0 ? I.history[I.history.Count - 1] : ViewIndex.None;
+    }
+
+    private IEnumerator Switch(ViewIndex viewIndex, ViewParams viewParams, Action callback, bool remember)
+    {
+        View old = currentView;
+        if (old != null)
+        {
+            if (!old.PreWalkOut())
+            {
+                yield break;
+            }
+            float walkOut = old.WalkOut();
+            if (walkOut > 0)
+            {
+                yield return new WaitForSeconds(walkOut);
+            }
+            old.WalkedOut();
+            if (remember)
+            {
+                history.Add(currentViewIndex);
+            }
+            old.gameObject.SetActive(false);
+            Destroy(old.gameObject);
+        }
+
+        GameObject prefab = Resources.Load<GameObject>("Views/" + viewIndex);
+        if (prefab == null)
+        {
+            Debug.LogError("View prefab not found " + viewIndex);
+            yield break;
+        }
+        View view = Instantiate(prefab, transform).GetComponent<View>();
+        view.name = prefab.name;
+        view.viewID = viewIndex;
+        currentView = view;
+        currentViewIndex = viewIndex;
+        view.Setup(viewParams);
+        if (view.PreWalkIn())
+        {
+            float walkIn = view.WalkIn();
+            if (walkIn > 0)
+            {
+                yield return new WaitForSeconds(walkIn);
+            }
+            view.WalkedIn();
+        }
+        if (callback != null)
+        {
+            callback();
+        }
     }
 }

@@ -97,6 +97,11 @@ namespace PathologicalGames
             return Spawn(prefab, pos, rot, null);
         }
 
+        public Transform Spawn(GameObject prefab, Vector3 pos, Quaternion rot)
+        {
+            return Spawn(prefab.transform, pos, rot, null);
+        }
+
         public ParticleSystem Spawn(ParticleSystem prefab, Vector3 pos, Quaternion rot)
         {
             return Spawn(prefab.transform, pos, rot, null).GetComponent<ParticleSystem>();

@@ -208,7 +208,7 @@ namespace UnityEngine
         {
             Time.Advance();
             BeforeFrame?.Invoke();
-            foreach (Action a in nextFrame.ToArray()) { nextFrame.Remove(a); a(); }
+            foreach (Action a in nextFrame.ToArray()) { nextFrame.Remove(a); Guard(a); }
             foreach (MonoBehaviour mb in Behaviours<MonoBehaviour>(true))
                 if (!mb.started && !mb.destroyed && mb.isActiveAndEnabled) { mb.started = true; Call(mb, "Start"); }
             foreach (Behaviour b in Behaviours<Behaviour>(true))
@@ -218,8 +218,19 @@ namespace UnityEngine
             foreach (Behaviour b in Behaviours<Behaviour>(true))
                 if (!b.destroyed && b.isActiveAndEnabled && (!(b is MonoBehaviour m) || m.started)) Call(b, "LateUpdate");
             ResumeCoroutines(true);
-            foreach (Action a in endOfFrame.ToArray()) { endOfFrame.Remove(a); a(); }
+            foreach (Action a in endOfFrame.ToArray()) { endOfFrame.Remove(a); Guard(a); }
             RunDestroys();
+        }
+
+        // An exception in a script is logged and the frame goes on, as in Unity's player.
+        static void Guard(Action a)
+        {
+            try { a(); }
+            catch (Exception ex)
+            {
+                Debug.LogException(ex);
+                if (RethrowExceptions) throw;
+            }
         }
 
         /// <summary>Runs frames for that much game time (unscaled: frames, not timeScale, measure it).</summary>

@@ -203,6 +203,7 @@ namespace UnityEngine
         public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
+        public Component GetComponentInChildren(Type type) => go.GetComponentsInChildren<Component>().FirstOrDefault(type.IsInstanceOfType);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
         public void SendMessage(string method, object value = null) => go.SendMessage(method, value);
         public void BroadcastMessage(string method, object value = null) => go.BroadcastMessage(method, value);

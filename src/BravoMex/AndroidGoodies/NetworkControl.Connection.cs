@@ -1,0 +1,11 @@
+namespace BravoMex.AndroidGoodies
+{
+  public static partial class NetworkControl
+  {
+    // Not Android here: no connection of either type.
+    private static bool AAAAAAAAAAAAAAAAAAt(int connectionType)
+    {
+      return false;
+    }
+  }
+}
