@@ -124,6 +124,10 @@ public class PlayerControl : BaseCharacter
     }
     public override void OnDead()
     {
+        if (deadState2)
+        {
+            return;
+        }
         InGameManager.I.BattleEnd(false);
         InGameGUI.I.ActEndFight(false);
         _oppenent.OnWin();
