@@ -64,6 +64,7 @@ public class DialogManager : SingletonMono<DialogManager>
         _viewPrefabName[DialogIndex.BuyFighterDialog] = "BuyFighterDialog";
         _viewPrefabName[DialogIndex.BuyDiamondPackDialog] = "BuyDiamondPackDialog";
         _viewPrefabName[DialogIndex.BuyZenniPackDialog] = "BuyZenniPackDialog";
+        _viewPrefabName[DialogIndex.PackLockedDialog] = "PackLockedDialog";
         _listDialogShowing = new List<BaseDialog>();
         _currentDialog = null;
     }

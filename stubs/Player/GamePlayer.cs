@@ -109,6 +109,7 @@ public class GamePlayer
     void Show()
     {
         List<MonoBehaviour> screens = Screens();
+        output.WriteLine("Scene " + SceneManager.GetActiveScene().name);
         if (screens.Count == 0) output.WriteLine("(no view open)");
         foreach (MonoBehaviour screen in screens)
         {

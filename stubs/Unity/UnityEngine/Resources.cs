@@ -218,6 +218,12 @@ namespace UnityEngine
             foreach (FieldInfo f in Fields(c.GetType()))
             {
                 Type t = f.FieldType;
+                if (IsSerialized(f) && f.GetValue(c) == null && (t.IsArray || t == typeof(string) || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)))
+                {
+                    // Unity's serializer never leaves a list, array or string null.
+                    f.SetValue(c, t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : t == typeof(string) ? "" : Activator.CreateInstance(t));
+                    continue;
+                }
                 if (!IsSerialized(f) || !typeof(Object).IsAssignableFrom(t) || t.Assembly != typeof(Object).Assembly || t.IsAbstract) continue;
                 if (f.GetValue(c) is Object existing && existing != null) continue;
                 if (typeof(Component).IsAssignableFrom(t) || t == typeof(GameObject))
