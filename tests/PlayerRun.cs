@@ -18,6 +18,14 @@ public sealed class PlayerRun
         return dir;
     }
 
+    /// <summary>A data folder whose save has the control tutorial shown, so the game opens the menu.</summary>
+    public static string MenuDataFolder()
+    {
+        string dir = NewDataFolder();
+        File.WriteAllText(Path.Combine(dir, "playerprefs.json"), "{\"game_data\": \"{\\\"ShowControlTutorial\\\":true}\"}");
+        return dir;
+    }
+
     public static PlayerRun Start(string dataFolder, params string[] commands)
     {
         var info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Player.dll"))
