@@ -6,6 +6,7 @@ public class DailyRewardDialog : BaseDialog
 {
 	public override void Setup(DialogParams dialogParams)
 	{
+		this.ClaimButton.onClick.RemoveAllListeners();
 		this.ClaimButton.onClick.AddListener(() =>
 			{
 				SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.CLICK);

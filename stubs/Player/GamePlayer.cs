@@ -24,7 +24,8 @@ public class GamePlayer
         [SceneIndex.Battle] = ("Battle", new[] { "Main Camera", "InGameManager", "InGameGUI" }),
     };
 
-    static readonly HashSet<string> messages = new HashSet<string> { "OnEnable", "OnDisable", "OnDestroy", "OnSpawned", "OnDespawned", "OnApplicationPause", "OnApplicationFocus", "OnApplicationQuit", "OnValidate", "OnDrawGizmos" };
+    static readonly HashSet<string> messages = new HashSet<string> { "OnEnable", "OnDisable", "OnDestroy", "OnSpawned", "OnDespawned", "OnApplicationPause", "OnApplicationFocus", "OnApplicationQuit", "OnValidate", "OnDrawGizmos",
+        "Setup", "Refresh", "WalkedIn", "WalkedOut", "SwitchingView", "ResetView" };
 
     readonly TextWriter output;
     public bool Quit => Application.hasQuit;
@@ -71,7 +72,7 @@ public class GamePlayer
         {
             case "show": Show(); break;
             case "call": Call(arg1, words.Length > 2 ? words[2] : null); EngineLoop.Frame(); break;
-            case "click": Click(rest); EngineLoop.Frame(); break;
+            case "click": Click(arg1, words.Length > 2 ? int.Parse(words[2]) : 0); EngineLoop.Frame(); break;
             case "type": Type(arg1, words.Length > 2 ? words[2] : ""); EngineLoop.Frame(); break;
             case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg1)); EngineLoop.Frame(); EngineLoop.Frame(); break;
             case "wait": EngineLoop.Run(Number(arg1)); break;
@@ -94,10 +95,25 @@ public class GamePlayer
         return list;
     }
 
-    static IEnumerable<MethodInfo> Handlers(MonoBehaviour screen) =>
-        screen.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-            .Where(m => m.Name.StartsWith("On") && !messages.Contains(m.Name) && typeof(MonoBehaviour).IsAssignableFrom(m.DeclaringType) && m.DeclaringType.Assembly != typeof(MonoBehaviour).Assembly && m.GetParameters().Length <= 1)
-            .GroupBy(m => m.Name).Select(g => g.First());
+    // What a screen offers its buttons: the public void methods, taking at most one plain value, of the
+    // screen and of the game's components under it (named Type.Method).
+    static IEnumerable<(MonoBehaviour owner, MethodInfo method, string name)> Handlers(MonoBehaviour screen)
+    {
+        var seen = new HashSet<string>();
+        foreach (MonoBehaviour c in screen.GetComponentsInChildren<MonoBehaviour>())
+        {
+            if (c != screen && (c is View || c is BaseDialog || c.GetType().Assembly != typeof(View).Assembly)) continue;
+            foreach (MethodInfo m in c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
+            {
+                string name = c == screen ? m.Name : c.GetType().Name + "." + m.Name;
+                if (IsHandler(m) && seen.Add(name)) yield return (c, m, name);
+            }
+        }
+    }
+
+    static bool IsHandler(MethodInfo m) =>
+        m.ReturnType == typeof(void) && !m.IsSpecialName && m.DeclaringType.Assembly == typeof(View).Assembly && !messages.Contains(m.Name)
+        && m.GetParameters().Length <= 1 && m.GetParameters().All(p => p.ParameterType.IsPrimitive || p.ParameterType.IsEnum || p.ParameterType == typeof(string));
 
     static string PathIn(Transform t, Transform root)
     {
@@ -120,22 +136,22 @@ public class GamePlayer
                 output.WriteLine("  InputField " + PathIn(input.transform, screen.transform) + ": " + input.text);
             foreach (Button button in screen.GetComponentsInChildren<Button>())
                 output.WriteLine("  Button " + PathIn(button.transform, screen.transform) + (button.interactable ? "" : " (not interactable)"));
-            output.WriteLine("  Handlers: " + string.Join(" ", Handlers(screen).Select(m => m.Name + (m.GetParameters().Length == 1 ? "(" + m.GetParameters()[0].ParameterType.Name + ")" : ""))));
+            output.WriteLine("  Handlers: " + string.Join(" ", Handlers(screen).Select(h => h.name + (h.method.GetParameters().Length == 1 ? "(" + h.method.GetParameters()[0].ParameterType.Name + ")" : ""))));
         }
     }
 
     void Call(string handler, string arg)
     {
         List<MonoBehaviour> screens = Screens();
-        MonoBehaviour target = null;
-        MethodInfo method = null;
-        for (int i = screens.Count - 1; i >= 0 && method == null; i--)
+        (MonoBehaviour owner, MethodInfo method, string name) found = default;
+        for (int i = screens.Count - 1; i >= 0 && found.method == null; i--)
         {
             // The top dialog first, else the open view.
             if (i < screens.Count - 1 && !(screens[i] is View)) continue;
-            target = screens[i];
-            method = Handlers(target).FirstOrDefault(m => m.Name == handler);
+            found = Handlers(screens[i]).FirstOrDefault(h => h.name == handler);
         }
+        MonoBehaviour target = found.owner;
+        MethodInfo method = found.method;
         if (method == null)
         {
             output.WriteLine("no handler " + handler);
@@ -159,13 +175,14 @@ public class GamePlayer
         }
     }
 
-    void Click(string name)
+    // The INDEX-th (from 0) active button whose object is NAME, or whose path ends with NAME.
+    void Click(string name, int index)
     {
         List<MonoBehaviour> screens = Screens();
         var buttons = new List<Button>();
         for (int i = screens.Count - 1; i >= 0; i--) buttons.AddRange(screens[i].GetComponentsInChildren<Button>());
         buttons.AddRange(Object.FindObjectsOfType<Button>());
-        Button button = buttons.FirstOrDefault(b => b.interactable && ("/" + PathIn(b.transform, null)).EndsWith("/" + name));
+        Button button = buttons.Distinct().Where(b => b.interactable && ("/" + PathIn(b.transform, null)).EndsWith("/" + name)).ElementAtOrDefault(index);
         if (button == null) output.WriteLine("no active button " + name);
         else button.onClick.Invoke();
     }

@@ -1,0 +1,13 @@
+// Stand-in for UnityEngine.SystemInfo: deviceUniqueIdentifier, a stable hex id of this machine and user.
+using System;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace UnityEngine
+{
+    public static class SystemInfo
+    {
+        public static string deviceUniqueIdentifier =>
+            Convert.ToHexString(SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName))).ToLowerInvariant();
+    }
+}
