@@ -109,7 +109,7 @@ public class GameManager : SingletonMono<GameManager>
 
         if (gameMode == GameMode.VERSUS || gameMode == GameMode.TRANING)
         {
-            if (npc == -1 || npc == ConfigDataManager.configFighter.records.Count - 1)
+            if (npc == -1 || npc == ConfigDataManager.configFighter.records.Count)
             {
                 List<int> listUnlockFighter = GetUnlockedFighter();
                 listUnlockFighter.Remove(player);

@@ -195,6 +195,7 @@ public class TournamentMainView : View
 		SurrenderButton.onClick.AddListener(delegate
 		{
 			SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.CLICK);
+			Singleton<TournamentManager>.I.Surrender();
 			SingletonMono<GlobalGUI>.I.loadUIView.StartoadView(delegate
 			{
 				ViewManager.BackEmptyWithView(ViewIndex.SelectModeView);

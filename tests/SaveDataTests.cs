@@ -17,6 +17,7 @@ public class SaveDataTests
         first.SaveGameData();
 
         TestEngine.Restart();
+        ConfigDataManager.configFighter = Resources.Load<ConfigFighter>("DataTable/ConfigFighter");
         DataManager second = DataManager.I;
         Assert.NotSame(first, second);
         second.Init(null);

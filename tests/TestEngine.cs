@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -14,8 +15,7 @@ public static class TestEngine
     {
         string folder = PlayerRun.NewDataFolder();
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", folder);
-        EngineLoop.Reset();
-        PlayerPrefs.Reload();
+        Restart();
         EngineLoop.RethrowExceptions = true;
         return folder;
     }
@@ -25,5 +25,29 @@ public static class TestEngine
     {
         EngineLoop.Reset();
         PlayerPrefs.Reload();
+        ResetGameStatics();
+    }
+
+    /// <summary>The game's static fields as a new process has them (plain singletons included).</summary>
+    static void ResetGameStatics()
+    {
+        Assembly game = typeof(View).Assembly;
+        foreach (Type type in game.GetTypes())
+        {
+            if (type.IsGenericTypeDefinition || type.IsEnum || type.IsInterface) continue;
+            ResetType(type);
+            if (type.IsClass && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
+            {
+                try { ResetType(typeof(Singleton<>).MakeGenericType(type)); }
+                catch (ArgumentException) { }
+            }
+        }
+    }
+
+    static void ResetType(Type type)
+    {
+        foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+        type.TypeInitializer?.Invoke(null, null);
     }
 }

@@ -25,7 +25,7 @@ public class GamePlayer
     };
 
     static readonly HashSet<string> messages = new HashSet<string> { "OnEnable", "OnDisable", "OnDestroy", "OnSpawned", "OnDespawned", "OnApplicationPause", "OnApplicationFocus", "OnApplicationQuit", "OnValidate", "OnDrawGizmos",
-        "Setup", "Refresh", "WalkedIn", "WalkedOut", "SwitchingView", "ResetView" };
+        "Setup", "Refresh", "WalkIn", "WalkOut", "WalkedIn", "WalkedOut", "SwitchingView", "ResetView" };
 
     readonly TextWriter output;
     public bool Quit => Application.hasQuit;
@@ -86,11 +86,12 @@ public class GamePlayer
 
     static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
-    // The open view, then the dialogs above it in the order they opened.
+    // The open view, the battle's overlay, then the dialogs above them in the order they opened.
     static List<MonoBehaviour> Screens()
     {
         var list = new List<MonoBehaviour>();
         list.AddRange(Object.FindObjectsOfType<View>());
+        list.AddRange(Object.FindObjectsOfType<InGameGUI>());
         list.AddRange(Object.FindObjectsOfType<BaseDialog>().OrderBy(d => d.transform.GetSiblingIndex()));
         return list;
     }
@@ -129,11 +130,13 @@ public class GamePlayer
         if (screens.Count == 0) output.WriteLine("(no view open)");
         foreach (MonoBehaviour screen in screens)
         {
-            output.WriteLine((screen is View ? "View " : "Dialog ") + screen.GetType().Name);
+            output.WriteLine((screen is View ? "View " : screen is BaseDialog ? "Dialog " : "Hud ") + screen.GetType().Name);
             foreach (Text text in screen.GetComponentsInChildren<Text>())
                 output.WriteLine("  Text " + PathIn(text.transform, screen.transform) + ": " + text.text);
             foreach (InputField input in screen.GetComponentsInChildren<InputField>())
                 output.WriteLine("  InputField " + PathIn(input.transform, screen.transform) + ": " + input.text);
+            foreach (Image image in screen.GetComponentsInChildren<Image>().Where(i => i.sprite != null))
+                output.WriteLine("  Image " + PathIn(image.transform, screen.transform) + ": " + image.sprite.name + (image.material != null ? " (" + image.material.name + ")" : ""));
             foreach (Button button in screen.GetComponentsInChildren<Button>())
                 output.WriteLine("  Button " + PathIn(button.transform, screen.transform) + (button.interactable ? "" : " (not interactable)"));
             output.WriteLine("  Handlers: " + string.Join(" ", Handlers(screen).Select(h => h.name + (h.method.GetParameters().Length == 1 ? "(" + h.method.GetParameters()[0].ParameterType.Name + ")" : ""))));
@@ -144,11 +147,13 @@ public class GamePlayer
     {
         List<MonoBehaviour> screens = Screens();
         (MonoBehaviour owner, MethodInfo method, string name) found = default;
-        for (int i = screens.Count - 1; i >= 0 && found.method == null; i--)
+        // The top dialog first, else the open view, else the battle's overlay.
+        var order = screens.Where(x => !(x is BaseDialog)).ToList();
+        if (screens.Count > 0 && screens[screens.Count - 1] is BaseDialog) order.Insert(0, screens[screens.Count - 1]);
+        foreach (MonoBehaviour screen in order)
         {
-            // The top dialog first, else the open view.
-            if (i < screens.Count - 1 && !(screens[i] is View)) continue;
-            found = Handlers(screens[i]).FirstOrDefault(h => h.name == handler);
+            found = Handlers(screen).FirstOrDefault(h => h.name == handler);
+            if (found.method != null) break;
         }
         MonoBehaviour target = found.owner;
         MethodInfo method = found.method;

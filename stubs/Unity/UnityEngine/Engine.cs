@@ -249,7 +249,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled = true;
-        public Material material, sharedMaterial;
+        public Material material = new Material(), sharedMaterial;
         public int sortingOrder;
         public string sortingLayerName;
     }

@@ -112,7 +112,8 @@ namespace UnityEngine
             var pending = new List<(Component c, JObject data)>();
             GameObject root = BuildNode(json, null, pending, name);
             foreach (var (c, data) in pending) SetFields(c, data, root);
-            foreach (var (c, _) in pending) FillBlanks(c);
+            foreach (var (c, _) in pending)
+                if (c.GetType().Assembly != typeof(Object).Assembly) FillBlanks(c);
             return root;
         }
 
