@@ -337,6 +337,7 @@ public class NpcControl : BaseCharacter
 			}
 			this.superKiThreshold = this.currentPowerData.maxKI;
 			this.KI = this.KI;
+			int previousMaxHP = this.maxHP;
 			this.maxHP = this.currentPowerData.maxHP;
 			if (SingletonMono<DataManager>.I.saveData.gameDifficult == GameDifficult.HELL)
 			{
@@ -348,7 +349,7 @@ public class NpcControl : BaseCharacter
 			}
 			// HP is raised, not reset to maxHP, so damage already taken carries over into the new
 			// level.
-			this.HP += this.maxHP - this.previousPowerData.maxHP;
+			this.HP += this.maxHP - previousMaxHP;
 			this.attackIndex = this.currentPowerData.def;
 			if (this.currentPowerData.ultimateCustom == "S1")
 			{

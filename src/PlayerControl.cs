@@ -472,15 +472,16 @@ public class PlayerControl : BaseCharacter
                 this.ChangeSkin(this.currentPowerData.animatorController);
             }
             this.superKiThreshold = this.currentPowerData.maxKI;
+            int previousMaxHP = this.maxHP;
             this.maxHP = (int)((float)this.currentPowerData.maxHP * (SingletonMono<GameManager>.I.BoostHp ? 1.5f : 1f));
             if (SingletonMono<DataManager>.I.saveData.gameDifficult == GameDifficult.EASY)
             {
                 this.maxHP = (int)((float)this.maxHP * 1.2f);
             }
-            // HP rises by the gap between the new and previous max HP, both with the BoostHp
-            // factor, so damage taken so far carries over. For example, max HP going from 1000 to
-            // 1500 with BoostHp gives 1500 to 2250, so HP rises by 750.
-            this.HP = this.HP + (this.maxHP - (int)((float)this.previousPowerData.maxHP * (SingletonMono<GameManager>.I.BoostHp ? 1.5f : 1f)));
+            // HP rises by the gap between the new and previous max HP, both with the BoostHp and
+            // EASY factors, so damage taken so far carries over. For example, max HP going from 1000
+            // to 1500 with BoostHp gives 1500 to 2250, so HP rises by 750.
+            this.HP = this.HP + (this.maxHP - previousMaxHP);
             this.attackIndex = this.currentPowerData.def;
             // This must pick the same ultimate state as the switch in CreateState for the same
             // ultimateCustom value.
