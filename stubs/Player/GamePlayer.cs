@@ -135,8 +135,9 @@ public class GamePlayer
                 output.WriteLine("  Text " + PathIn(text.transform, screen.transform) + ": " + text.text);
             foreach (InputField input in screen.GetComponentsInChildren<InputField>())
                 output.WriteLine("  InputField " + PathIn(input.transform, screen.transform) + ": " + input.text);
-            foreach (Image image in screen.GetComponentsInChildren<Image>().Where(i => i.sprite != null))
-                output.WriteLine("  Image " + PathIn(image.transform, screen.transform) + ": " + image.sprite.name + (image.material != null ? " (" + image.material.name + ")" : ""));
+            foreach (Image image in screen.GetComponentsInChildren<Image>().Where(i => i.sprite != null || i.fillAmount < 1))
+                output.WriteLine("  Image " + PathIn(image.transform, screen.transform) + ":" + (image.sprite != null ? " " + image.sprite.name : "")
+                    + (image.fillAmount < 1 ? " fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : "") + (image.material != null ? " (" + image.material.name + ")" : ""));
             foreach (Button button in screen.GetComponentsInChildren<Button>())
                 output.WriteLine("  Button " + PathIn(button.transform, screen.transform) + (button.interactable ? "" : " (not interactable)"));
             output.WriteLine("  Handlers: " + string.Join(" ", Handlers(screen).Select(h => h.name + (h.method.GetParameters().Length == 1 ? "(" + h.method.GetParameters()[0].ParameterType.Name + ")" : ""))));
