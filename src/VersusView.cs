@@ -36,7 +36,7 @@ public class VersusView : View
     public override void Setup(ViewParams viewParams)
     {
         LBL_ZENIE.text = DataManager.I.zeni.ToString();
-        CharacterItem.TRIAL_MODE = GameManager.I.gameMode <= GameMode.ARCADE ? Singleton<GameDataManager>.I.IsTrialAvailable() : false;
+        CharacterItem.TRIAL_MODE = GameManager.I.gameMode <= GameMode.VERSUS ? Singleton<GameDataManager>.I.IsTrialAvailable() : false;
         // The item list is built only on the first Setup; later Setups just refresh the data on
         // the existing items.
         if (fighterList == null)
@@ -435,8 +435,8 @@ public class VersusView : View
 
             isChoosingP1 = true;
 
-            // Same trial rule as Setup: trial is only offered in modes ordered at or below ARCADE.
-            CharacterItem.TRIAL_MODE = GameManager.I.gameMode <= GameMode.ARCADE ? Singleton<GameDataManager>.I.IsTrialAvailable() : false;
+            // Same trial rule as Setup: trial is only offered in modes ordered at or below VERSUS.
+            CharacterItem.TRIAL_MODE = GameManager.I.gameMode <= GameMode.VERSUS ? Singleton<GameDataManager>.I.IsTrialAvailable() : false;
 
             Refresh();
             SetPlayer(GameManager.I.player);
