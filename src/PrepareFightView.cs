@@ -20,6 +20,7 @@ public class PrepareFightView : View
 
     public override void Setup(ViewParams viewParams)
     {
+        isEntering = false;
         ConfigFighterRecord player = ConfigDataManager.configFighter.records[SingletonMono<GameManager>.I.player];
         ConfigFighterRecord npc = ConfigDataManager.configFighter.records[SingletonMono<GameManager>.I.npc];
         int modeID = SingletonMono<GameManager>.I.GetModeID((int)SingletonMono<GameManager>.I.gameDifficult, (int)SingletonMono<GameManager>.I.gameMode);

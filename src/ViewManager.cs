@@ -5,12 +5,13 @@ using UnityEngine;
 
 /// <summary>
 /// Opens one view at a time and remembers the ones before it. A view's prefab is Resources
-/// "Views/" + its ViewIndex name; the view leaving is destroyed.
+/// "Views/" + its ViewIndex name; a view is made once and kept, hidden, while another is open.
 /// </summary>
 public class ViewManager : SingletonMono<ViewManager>
 {
     public ViewIndex currentViewIndex = ViewIndex.None;
     private View currentView;
+    private readonly Dictionary<ViewIndex, View> views = new Dictionary<ViewIndex, View>();
     private readonly List<ViewIndex> history = new List<ViewIndex>();
 
     public static void SwitchView(ViewIndex viewIndex, Action callback = null)
@@ -68,18 +69,27 @@ public class ViewManager : SingletonMono<ViewManager>
                 history.Add(currentViewIndex);
             }
             old.gameObject.SetActive(false);
-            Destroy(old.gameObject);
         }
 
-        GameObject prefab = Resources.Load<GameObject>("Views/" + viewIndex);
-        if (prefab == null)
+        View view;
+        if (views.TryGetValue(viewIndex, out view) && view != null)
         {
-            Debug.LogError("View prefab not found " + viewIndex);
-            yield break;
+            view.gameObject.SetActive(true);
         }
-        View view = Instantiate(prefab, transform).GetComponent<View>();
-        view.name = prefab.name;
-        view.viewID = viewIndex;
+        else
+        {
+            GameObject prefab = Resources.Load<GameObject>("Views/" + viewIndex);
+            if (prefab == null)
+            {
+                Debug.LogError("View prefab not found " + viewIndex);
+                yield break;
+            }
+            view = Instantiate(prefab, transform).GetComponent<View>();
+            view.name = prefab.name;
+            view.viewID = viewIndex;
+            views[viewIndex] = view;
+        }
+        view.transform.SetAsLastSibling();
         currentView = view;
         currentViewIndex = viewIndex;
         view.Setup(viewParams);
