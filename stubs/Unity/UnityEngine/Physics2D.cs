@@ -60,7 +60,7 @@ namespace UnityEngine
         public const int AllLayers = ~0;
 
         static IEnumerable<Collider2D> Colliders(int mask) =>
-            Object.FindObjectsOfType<Collider2D>().Where(c => (mask & (1 << c.gameObject.layer)) != 0);
+            Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled && (mask & (1 << c.gameObject.layer)) != 0);
 
         // Entry distance of the ray into the box, or -1 (slab method).
         static float Enter(Vector2 o, Vector2 d, Vector2 min, Vector2 max, float maxDistance)
