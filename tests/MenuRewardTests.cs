@@ -301,16 +301,24 @@ public class MenuRewardTests
     [Fact]
     public void RatingDialogOpensOnTheRatingCountersTurnsAfterATournamentWin()
     {
-        string[] winATournamentMatch = new[] { "wait 3", "call OnStartGame", "wait 2", "call OnSelectMode 4", "call OnGo", "wait 2", "call OnFight", "wait 2",
-            "click FightButton", "wait 5", "call OnClose", "wait 5" }
-            .Concat(Enumerable.Repeat(new[] { "press ATK", "wait 0.3" }, 300).SelectMany(x => x)).Concat(new[] { "wait 15", "show" }).ToArray();
+        string[] toTheMatch = { "wait 3", "call OnStartGame", "wait 2", "call OnSelectMode 4", "call OnGo", "wait 2", "call OnFight", "wait 2",
+            "click FightButton", "wait 5", "call OnClose", "wait 5" };
         foreach ((int counter, bool opens) in new[] { (3, true), (4, false) })
         {
             string data = MenuSave(("SAVE_GAME_DATA", "{\"ratingCounter\":" + counter + "}"));
-            string shown = Shows(PlayerRun.Start(data, winATournamentMatch)).Last();
+            TestEngine.Fresh(data);
+            var output = new StringWriter();
+            var player = new GamePlayer(output);
+            player.Boot();
+            foreach (string command in toTheMatch) player.Execute(command);
+            // The player wins: the opponent's HP to 0 runs its own KO.
+            UnityEngine.Object.FindObjectsOfType<NpcControl>().Single(c => !c.isDead).HP = 0;
+            player.Execute("wait 15");
+            player.Execute("show");
+            string shown = output.ToString().Split("Scene ").Last();
             Assert.StartsWith("Main\nView TournamentMainView", shown);
             Assert.Equal(opens, shown.Contains("Dialog RatingDialog"));
-            Assert.Equal(counter + 1, Saved(data, "ratingCounter"));
+            Assert.Equal(counter + 1, DataManager.I.saveData.ratingCounter);
         }
     }
 }

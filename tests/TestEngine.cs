@@ -12,9 +12,9 @@ using Xunit;
 /// </summary>
 public static class TestEngine
 {
-    public static string Fresh()
+    public static string Fresh(string folder = null)
     {
-        string folder = PlayerRun.NewDataFolder();
+        folder = folder ?? PlayerRun.NewDataFolder();
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", folder);
         Restart();
         EngineLoop.RethrowExceptions = true;
