@@ -5,37 +5,53 @@ using UnityEngine;
 
 namespace Spine.Unity
 {
-    public class SkeletonAnimation : MonoBehaviour
+    public abstract class SkeletonComponent : MonoBehaviour
     {
         public string initialSkinName;
         public float timeScale = 1f;
         private Spine.AnimationState animationState;
         private Skeleton skeletonInstance;
-        private object owner;
 
-        public Spine.AnimationState state
+        // Instantiate does not copy these, so a copy makes its own.
+        protected Spine.AnimationState StateInstance
         {
             get
             {
-                if (!ReferenceEquals(owner, this))
-                {
-                    Initialize();
-                }
+                Initialize();
                 return animationState;
             }
         }
 
-        public Skeleton skeleton
+        protected Skeleton SkeletonInstance
         {
             get
             {
-                if (!ReferenceEquals(owner, this))
-                {
-                    Initialize();
-                }
+                Initialize();
                 return skeletonInstance;
             }
         }
+
+        private void Initialize()
+        {
+            if (animationState != null)
+            {
+                return;
+            }
+            animationState = new Spine.AnimationState();
+            skeletonInstance = new Skeleton();
+            skeletonInstance.SetSkin(initialSkinName);
+        }
+
+        private void Update()
+        {
+            StateInstance.Update(Time.deltaTime * timeScale);
+        }
+    }
+
+    public class SkeletonAnimation : SkeletonComponent
+    {
+        public Spine.AnimationState state => StateInstance;
+        public Skeleton skeleton => SkeletonInstance;
 
         public string AnimationName
         {
@@ -45,64 +61,11 @@ namespace Spine.Unity
                 return entry == null ? null : entry.Animation.Name;
             }
         }
-
-        private void Initialize()
-        {
-            owner = this;
-            animationState = new Spine.AnimationState();
-            skeletonInstance = new Skeleton();
-            skeletonInstance.SetSkin(initialSkinName);
-        }
-
-        private void Update()
-        {
-            state.Update(Time.deltaTime * timeScale);
-        }
     }
 
-    public class SkeletonGraphic : MonoBehaviour
+    public class SkeletonGraphic : SkeletonComponent
     {
-        public string initialSkinName;
-        public float timeScale = 1f;
-        private Spine.AnimationState animationState;
-        private Skeleton skeletonInstance;
-        private object owner;
-
-        public Spine.AnimationState AnimationState
-        {
-            get
-            {
-                if (!ReferenceEquals(owner, this))
-                {
-                    Initialize();
-                }
-                return animationState;
-            }
-        }
-
-        public Skeleton Skeleton
-        {
-            get
-            {
-                if (!ReferenceEquals(owner, this))
-                {
-                    Initialize();
-                }
-                return skeletonInstance;
-            }
-        }
-
-        private void Initialize()
-        {
-            owner = this;
-            animationState = new Spine.AnimationState();
-            skeletonInstance = new Skeleton();
-            skeletonInstance.SetSkin(initialSkinName);
-        }
-
-        private void Update()
-        {
-            AnimationState.Update(Time.deltaTime * timeScale);
-        }
+        public Spine.AnimationState AnimationState => StateInstance;
+        public Skeleton Skeleton => SkeletonInstance;
     }
 }
