@@ -181,16 +181,11 @@ public class MenuRewardTests
     [Fact]
     public void APaidPackIsDeliveredOnce()
     {
-        string data = TestEngine.Fresh();
-        File.WriteAllText(Path.Combine(data, "playerprefs.json"), "{\"game_data\": \"{\\\"ShowControlTutorial\\\":true}\"}");
-        UnityEngine.PlayerPrefs.Reload();
-        var output = new StringWriter();
-        var player = new GamePlayer(output);
         SIS.IAPManager.TestPays = true;
+        string shop;
         try
         {
-            player.Boot();
-            foreach (string command in new[] { "wait 3", "call OnShop", "wait 2", "call OnBuyIAPPack 6", "wait 0.5", "show" }) player.Execute(command);
+            shop = new InProcessGame(PlayerRun.MenuDataFolder()).Do("wait 3", "call OnShop", "wait 2", "call OnBuyIAPPack 6", "wait 0.5", "show");
         }
         finally
         {
@@ -201,7 +196,6 @@ public class MenuRewardTests
         Assert.Equal(2000, save.zeni);
         Assert.Single(save.unlockCharacter, "CELL");
         Assert.True(GameDataManager.I.IsBoughtIAPPack("com.dragon.starterpack"));
-        string shop = output.ToString();
         Assert.Single(Regex.Matches(shop, "Purchase successful! You get 200 Diamond, 2000 Zeni, Cell!!"));
         Assert.DoesNotContain("OBJ_STARTER_PACK", shop);
     }
@@ -305,17 +299,10 @@ public class MenuRewardTests
             "click FightButton", "wait 5", "call OnClose", "wait 5" };
         foreach ((int counter, bool opens) in new[] { (3, true), (4, false) })
         {
-            string data = MenuSave(("SAVE_GAME_DATA", "{\"ratingCounter\":" + counter + "}"));
-            TestEngine.Fresh(data);
-            var output = new StringWriter();
-            var player = new GamePlayer(output);
-            player.Boot();
-            foreach (string command in toTheMatch) player.Execute(command);
+            var game = new InProcessGame(MenuSave(("SAVE_GAME_DATA", "{\"ratingCounter\":" + counter + "}")), toTheMatch);
             // The player wins: the opponent's HP to 0 runs its own KO.
-            UnityEngine.Object.FindObjectsOfType<NpcControl>().Single(c => !c.isDead).HP = 0;
-            player.Execute("wait 15");
-            player.Execute("show");
-            string shown = output.ToString().Split("Scene ").Last();
+            game.Ko<NpcControl>();
+            string shown = game.Do("wait 15", "show").Split("Scene ").Last();
             Assert.StartsWith("Main\nView TournamentMainView", shown);
             Assert.Equal(opens, shown.Contains("Dialog RatingDialog"));
             Assert.Equal(counter + 1, DataManager.I.saveData.ratingCounter);
