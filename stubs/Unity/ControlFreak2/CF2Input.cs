@@ -10,7 +10,7 @@ namespace ControlFreak2
     {
         private class ButtonState
         {
-            public bool held, down, up, releaseNextFrame;
+            public bool held, down, releaseNextFrame;
             public float releaseAt;
         }
 
@@ -24,11 +24,10 @@ namespace ControlFreak2
             {
                 foreach (ButtonState b in buttons.Values)
                 {
-                    b.down = b.up = false;
+                    b.down = false;
                     if (b.held && (b.releaseNextFrame || Time.time >= b.releaseAt))
                     {
                         b.held = false;
-                        b.up = true;
                     }
                 }
                 foreach (KeyValuePair<string, float> press in toPress)
@@ -76,11 +75,6 @@ namespace ControlFreak2
             return axes.TryGetValue(name, out value) ? value : 0f;
         }
 
-        public static float GetAxisRaw(string name)
-        {
-            return GetAxis(name);
-        }
-
         public static bool GetButton(string name)
         {
             return State(name).held;
@@ -89,11 +83,6 @@ namespace ControlFreak2
         public static bool GetButtonDown(string name)
         {
             return State(name).down;
-        }
-
-        public static bool GetButtonUp(string name)
-        {
-            return State(name).up;
         }
     }
 }

@@ -14,10 +14,7 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
-        public static float timeSinceLevelLoad => time;
         public static float timeScale { get; set; } = 1;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; private set; }
 
         internal static void Advance()
@@ -38,56 +35,37 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor }
 
     public static class Application
     {
         public static int targetFrameRate { get; set; } = -1;
-        public static bool isPlaying => true;
-        public static bool isEditor => false;
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static string version => "1.0";
-        public static string identifier => "com.game.headless";
-        public static string persistentDataPath => PlayerPrefs.Folder;
         public static bool hasQuit { get; private set; }
-        public static event Action quitting;
 
         public static void Quit()
         {
             Debug.Log("Application.Quit");
             hasQuit = true;
-            quitting?.Invoke();
         }
 
         public static void OpenURL(string url) => Debug.Log("Application.OpenURL " + url);
     }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning, Log, Exception }
 
     public static class Debug
     {
-        public static bool isDebugBuild => false;
-        public static event Action<string, LogType> logged;
         static void Write(LogType type, object message)
         {
             string text = message?.ToString() ?? "Null";
             Console.Error.WriteLine((type == LogType.Log ? "" : type + ": ") + text);
-            logged?.Invoke(text, type);
         }
         public static void Log(object message) => Write(LogType.Log, message);
-        public static void Log(object message, Object context) => Write(LogType.Log, message);
-        public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
         public static void LogWarning(object message) => Write(LogType.Warning, message);
-        public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
         public static void LogError(object message) => Write(LogType.Error, message);
-        public static void LogError(object message, Object context) => Write(LogType.Error, message);
-        public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
         public static void LogException(Exception e) => Write(LogType.Exception, e);
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
     }
 
-    public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, A = 97, D = 100, S = 115, W = 119 }
+    public enum KeyCode { None = 0, Escape = 27 }
 
     public static class Input
     {
@@ -109,13 +87,7 @@ namespace UnityEngine
         /// <summary>Stand-in extra: the key goes down in the next frame and up in the one after.</summary>
         public static void PressKey(KeyCode key) => toPress.Add(key);
 
-        public static bool GetKey(KeyCode key) => held.Contains(key);
-        public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
-        public static bool GetMouseButtonDown(int button) => false;
-        public static bool GetMouseButton(int button) => false;
-        public static Vector3 mousePosition => Vector3.zero;
-        public static int touchCount => 0;
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -124,12 +96,6 @@ namespace UnityEngine
     {
         public static int width => 1280;
         public static int height => 720;
-        public static int sleepTimeout { get; set; }
-    }
-
-    public static class SleepTimeout
-    {
-        public const int NeverSleep = -1;
     }
 
     public static class PlayerPrefs
@@ -155,14 +121,9 @@ namespace UnityEngine
 
         static void Set(string key, object value) { Values[key] = value; Save(); }
         public static void SetInt(string key, int value) => Set(key, value);
-        public static void SetFloat(string key, float value) => Set(key, value);
         public static void SetString(string key, string value) => Set(key, value);
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out object v) ? Convert.ToInt32(v) : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0) => Values.TryGetValue(key, out object v) ? Convert.ToSingle(v) : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out object v) ? Convert.ToString(v) : defaultValue;
-        public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
 
         public static void Save()
         {
@@ -178,10 +139,7 @@ namespace UnityEngine
     {
         static readonly JsonSerializerSettings settings = new JsonSerializerSettings { ContractResolver = new UnityContractResolver() };
         public static string ToJson(object obj) => JsonConvert.SerializeObject(obj, settings);
-        public static string ToJson(object obj, bool pretty) => JsonConvert.SerializeObject(obj, pretty ? Formatting.Indented : Formatting.None, settings);
         public static T FromJson<T>(string json) => JsonConvert.DeserializeObject<T>(json, settings);
-        public static object FromJson(string json, Type type) => JsonConvert.DeserializeObject(json, type, settings);
-        public static void FromJsonOverwrite(string json, object target) => JsonConvert.PopulateObject(json, target, settings);
 
         // Unity's serializer: public fields and [SerializeField] private ones, no properties.
         class UnityContractResolver : Newtonsoft.Json.Serialization.DefaultContractResolver
@@ -203,109 +161,68 @@ namespace UnityEngine
     }
 
     // Assets: named placeholders, no pixels or samples.
-    public class Texture : Object
-    {
-        public int width, height;
-    }
-    public class Texture2D : Texture
-    {
-        public Texture2D() { }
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-    }
+    public class Texture : Object { }
+    public class Texture2D : Texture { }
     public class Sprite : Object
     {
-        public Texture2D texture;
         public Rect rect;
-    }
-    public class Shader : Object
-    {
-        public static Shader Find(string name) => new Shader { name = name };
     }
     public class Material : Object
     {
-        public Shader shader;
-        public Color color = Color.white;
-        public Texture mainTexture;
         public Vector2 mainTextureOffset, mainTextureScale = Vector2.one;
-        public Material() { }
-        public Material(Material source) { shader = source?.shader; color = source?.color ?? Color.white; }
-        public Material(Shader shader) { this.shader = shader; }
-        public void SetFloat(string n, float v) { }
-        public void SetColor(string n, Color c) { }
         public void SetTextureOffset(string n, Vector2 v) { if (n == "_MainTex") mainTextureOffset = v; }
     }
     public class AudioClip : Object
     {
         public float length = 1;
     }
-    public class Font : Object { }
     public class TextAsset : Object
     {
         public string text;
-        public TextAsset() { }
         public TextAsset(string text) { this.text = text; }
     }
 
     public class Renderer : Component
     {
         public bool enabled = true;
-        public Material material = new Material(), sharedMaterial;
-        public int sortingOrder;
-        public string sortingLayerName;
+        public Material material = new Material();
     }
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
-        public Vector2 size;
+        public bool flipX;
     }
 
     public class Camera : Behaviour
     {
         public float orthographicSize = 5;
-        public bool orthographic = true;
-        public Color backgroundColor;
         public static Camera main => GameObject.FindGameObjectWithTag("MainCamera")?.GetComponent<Camera>();
-        public Vector3 WorldToScreenPoint(Vector3 p) => p;
-        public Vector3 ScreenToWorldPoint(Vector3 p) => p;
     }
 
     public class CanvasGroup : Behaviour
     {
         public float alpha = 1;
-        public bool interactable = true;
-        public bool blocksRaycasts = true;
     }
 
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public bool isStopped => !isPlaying;
         public bool IsAlive() => isPlaying;
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void Clear() { }
-    }
-
-    public class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1;
-        public static bool pause { get; set; }
     }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop, playOnAwake, mute;
+        public bool loop;
         public float volume = 1, pitch = 1;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = clip != null; }
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
         public void UnPause() { isPlaying = clip != null; }
-        public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float volumeScale) { }
     }
 
     public struct Matrix4x4
@@ -318,6 +235,5 @@ namespace UnityEngine
         public static Color color { get; set; }
         public static Matrix4x4 matrix { get; set; }
         public static void DrawWireCube(Vector3 center, Vector3 size) { }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
     }
 }

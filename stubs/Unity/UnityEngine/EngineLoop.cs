@@ -24,8 +24,6 @@ namespace UnityEngine
 
         internal static void Register(GameObject go) => sceneObjects.Add(go);
 
-        internal static IEnumerable<GameObject> ActiveRoots() => sceneObjects.Where(g => !g.destroyed && g.transform.parent == null && g.activeInHierarchy).ToList();
-
         internal static MethodInfo FindMethod(Type type, string name)
         {
             if (methods.TryGetValue((type, name), out MethodInfo m)) return m;
@@ -247,7 +245,6 @@ namespace UnityEngine
                 {
                     if (inv.at > Time.time || mb.destroyed || !mb.invokes.Contains(inv)) continue;
                     mb.invokes.Remove(inv);
-                    if (inv.repeat > 0) mb.invokes.Add((inv.method, inv.at + inv.repeat, inv.repeat));
                     Call(mb, inv.method);
                 }
         }
@@ -316,12 +313,6 @@ namespace UnityEngine
             Time.ResetClock();
             SceneManager.ResetScenes();
             Resources.ClearCache();
-        }
-
-        /// <summary>Sends OnApplicationPause/OnApplicationQuit style messages to every active script.</summary>
-        public static void Broadcast(string message, object arg = null)
-        {
-            foreach (MonoBehaviour mb in Behaviours<MonoBehaviour>(false)) Call(mb, message, arg);
         }
     }
 }

@@ -20,8 +20,8 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
         static Dictionary<string, string> byName;
 
-        /// <summary>Stand-in extra: the folder the assets are read from.</summary>
-        public static string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
+        // The folder the assets are read from.
+        static readonly string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         public static Object Load(string path) => Load(path, typeof(Object));
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
@@ -284,7 +284,7 @@ namespace UnityEngine
             Transform st = src.transform, t = go.transform;
             map[st] = t;
             t.localPosition = st.localPosition; t.localRotation = st.localRotation; t.localScale = st.localScale;
-            if (st is RectTransform sr && t is RectTransform r) { r.sizeDelta = sr.sizeDelta; r.anchorMin = sr.anchorMin; r.anchorMax = sr.anchorMax; r.pivot = sr.pivot; }
+            if (st is RectTransform sr && t is RectTransform r) r.sizeDelta = sr.sizeDelta;
             if (parent != null) { t.parentT = parent; parent.children.Add(t); }
             foreach (Component c in src.components)
             {

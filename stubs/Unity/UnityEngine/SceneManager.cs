@@ -6,13 +6,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
         public int buildIndex { get; internal set; }
         public string name { get; internal set; }
-        public bool isLoaded => true;
     }
 
     public static class SceneManager
@@ -24,15 +23,10 @@ namespace UnityEngine.SceneManagement
 
         static Scene active = new Scene { buildIndex = -1, name = "" };
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        public static event Action<Scene> sceneUnloaded;
-        public static int sceneCountInBuildSettings => builders.Count;
 
         public static Scene GetActiveScene() => active;
 
         public static void LoadScene(int index) => LoadSceneAsync(index);
-        public static void LoadScene(string name) => LoadSceneAsync(IndexOf(name));
-
-        public static AsyncOperation LoadSceneAsync(string name) => LoadSceneAsync(IndexOf(name));
         public static AsyncOperation LoadSceneAsync(int index)
         {
             var op = new AsyncOperation();
@@ -44,18 +38,10 @@ namespace UnityEngine.SceneManagement
             return op;
         }
 
-        static int IndexOf(string name)
-        {
-            foreach (var kv in names) if (kv.Value == name) return kv.Key;
-            throw new ArgumentException("Scene '" + name + "' is not in the build");
-        }
-
         /// <summary>Loads at once (the start uses it for the first scene).</summary>
         public static void Load(int index)
         {
-            Scene old = active;
             EngineLoop.UnloadScene();
-            if (old.buildIndex >= 0) sceneUnloaded?.Invoke(old);
             active = new Scene { buildIndex = index, name = names.TryGetValue(index, out string n) ? n : "Scene" + index };
             if (builders.TryGetValue(index, out Action build)) build();
             sceneLoaded?.Invoke(active, LoadSceneMode.Single);
@@ -65,7 +51,6 @@ namespace UnityEngine.SceneManagement
         {
             active = new Scene { buildIndex = -1, name = "" };
             sceneLoaded = null;
-            sceneUnloaded = null;
         }
     }
 }
