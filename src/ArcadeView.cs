@@ -104,7 +104,7 @@ public class ArcadeView : View {
         SingletonMono<GameManager>.I.RandomMap();
         if (stageName != null)
         {
-            stageName.text = ConfigDataManager.configBattleMap.records[0].name;
+            stageName.text = ConfigDataManager.configBattleMap.records[SingletonMono<GameManager>.I.map].name;
         }
         // The last saved fighter is restored only in trial mode or if it is unlocked. Otherwise
         // the view falls back to fighter 0.
@@ -327,7 +327,7 @@ public class ArcadeView : View {
             }
             else
             {
-                DialogManager.Show(DialogIndex.RatingDialog);
+                DialogManager.Show(DialogIndex.BoosterDialog);
             }
         }
     }

@@ -129,10 +129,10 @@ public class BuyFighterDialog : BaseDialog
                         default:
                             break;
                     }
-                    // Saved after every successful ad, so the counter keeps its progress even when
-                    // no unlock happens.
-                    SingletonMono<DataManager>.I.SaveGameData();
+                    // Saved after every successful ad and its count in ViewRewaredAds, so the counter
+                    // keeps its progress even when no unlock happens.
                     SingletonMono<DataManager>.I.ViewRewaredAds();
+                    SingletonMono<DataManager>.I.SaveGameData();
                 }
                 // Runs after every ad outcome, failed ones included.
                 ViewManager.RefreshView();

@@ -242,6 +242,8 @@ public class InGameGUI : SingletonMono<InGameGUI>
         SingletonMono<CameraFxHandle>.I.ShowP2();
         yield return new WaitForSeconds(3f);
 
+        // A lost tutorial ends the tutorial too, so the next match is not treated as one.
+        SingletonMono<GameManager>.I.IsTutorialMatch = false;
         if (SingletonMono<GameManager>.I.gameMode == GameMode.TOURNAMENT)
             ViewManager.SwitchView(ViewIndex.TournamentRewardView);
         else

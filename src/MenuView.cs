@@ -132,6 +132,7 @@ public class MenuView : View
 
         SingletonMono<DataManager>.I.CheckResetNewDay();
         CheckFreeDiamond();
+        CheckDailyLoginReward();
         UpdateStarterPack();
         bool isHavingMission = OBJ_DAILY_TASK_PANEL.CheckDailyTask();
         OBJ_DAILY_TASK_NOTE.SetActive(isHavingMission);

@@ -72,7 +72,7 @@ public class VersusView : View
 
         if (stageName != null)
         {
-            stageName.text = ConfigDataManager.configBattleMap.records[0].name;
+            stageName.text = ConfigDataManager.configBattleMap.records[GameManager.I.map].name;
         }
 
         P1DoneBtn.SetActive(true);

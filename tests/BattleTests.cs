@@ -114,6 +114,19 @@ public class BattleTests
     }
 
     [Fact]
+    public void AfterALostTutorialTheNextMatchIsAnOrdinaryOne()
+    {
+        var game = new InProcessGame(PlayerRun.NewDataFolder(), new[] { "wait 5" });
+        game.Ko<PlayerControl>();
+        game.Do("wait 7", "call OnMenu", "wait 3", "call OnSelectMode 1", "call OnGo", "wait 1", "call OnP1ChooseDone", "call OnP2ChooseDone",
+            "call OnNext", "wait 3", "call OnClose", "wait 5");
+        game.Ko<NpcControl>();
+        string reward = game.Do("wait 7", "show");
+        Assert.Contains("View RewardView\n  Text LBL_TITLE: YOU WIN", reward);
+        Assert.Contains("LBL_REWARD: x 50\n", reward);
+    }
+
+    [Fact]
     public void KiGatesTheMovesAndAChargeFillsTransformsOrLaunchesTheUltimate()
     {
         var moves = new List<string> { "show", "press TELEPORT", "wait 1", "show" };

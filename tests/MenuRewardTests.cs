@@ -87,11 +87,12 @@ public class MenuRewardTests
     public void DailyLoginPaysItsZeniOnceADay()
     {
         string data = MenuSave();
-        PlayerRun run = PlayerRun.Start(data, "wait 3", "call OnDailyLoginReward", "wait 0.5", "show", "call OnOK", "wait 0.5",
+        PlayerRun run = PlayerRun.Start(data, "wait 3", "show", "call OnDailyLoginReward", "wait 0.5", "show", "call OnOK", "wait 0.5",
             "call OnDailyLoginReward", "wait 0.5", "show");
         string[] shows = Shows(run);
-        Assert.Contains("Dialog DailyLoginDialog\n  Text Content/LBL_MESSAGE: Daily login reward: 15 Zeni!", shows[0]);
-        Assert.DoesNotContain("Dialog", shows[1]);
+        Assert.Contains("LBL_DAILY_LOGIN_TIME: CAN CLAIM\n", shows[0]);
+        Assert.Contains("Dialog DailyLoginDialog\n  Text Content/LBL_MESSAGE: Daily login reward: 15 Zeni!", shows[1]);
+        Assert.DoesNotContain("Dialog", shows[2]);
         Assert.Equal(15, Saved(data, "zeni"));
     }
 
@@ -257,6 +258,18 @@ public class MenuRewardTests
         Assert.Contains("Dialog AchievementDialog\n  Text Content/LBL_ADS_WATCHED: 5/30", shows[7]);
         Assert.Equal(500, Saved(data, "zeni"));
         Assert.Equal(new[] { "GOKU", "VEGETA", "PICCOLO", "FRIEZA" }, Module(data, "SAVE_GAME_DATA")["unlockCharacter"].AsArray().Select(x => (string)x));
+    }
+
+    [Fact]
+    public void AnAdThatReachesAnAdFightersCountUnlocksItForGood()
+    {
+        // BROLY unlocks at 30 ads in all; an ad for FRIEZA is the 30th.
+        string data = MenuSave(("SAVE_GAME_DATA", "{\"totalAdsWatched\":29}"));
+        PlayerRun run = PlayerRun.Start(data, "wait 3", "call OnStartGame", "wait 2", "call OnSelectMode 0", "call OnGo", "wait 2",
+            "click BTN_CHOOSE 7", "wait 0.5", "call OnBuyFighter", "wait 0.5", "click optionButton", "wait 0.5", "show");
+        Assert.Contains("You have unlocked a new warrior through view Ads!!", run.Output);
+        Assert.Equal(30, Saved(data, "totalAdsWatched"));
+        Assert.Contains("BROLY", Module(data, "SAVE_GAME_DATA")["unlockCharacter"].AsArray().Select(x => (string)x));
     }
 
     [Fact]
