@@ -102,6 +102,7 @@ public class ArcadeView : View {
     {
         SingletonMono<AudioManager>.I.PlayMusic(MusicIndex.ARCADE);
         SingletonMono<GameManager>.I.RandomMap();
+        mapIndex = SingletonMono<GameManager>.I.map;
         if (stageName != null)
         {
             stageName.text = ConfigDataManager.configBattleMap.records[SingletonMono<GameManager>.I.map].name;

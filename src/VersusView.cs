@@ -69,6 +69,7 @@ public class VersusView : View
     {
         GameManager.I.HaveViewAdsTrial = false;
         GameManager.I.RandomMap();
+        HighlightVSIndex = GameManager.I.map;
 
         if (stageName != null)
         {
