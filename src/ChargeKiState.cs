@@ -14,7 +14,7 @@ public class ChargeKiState : ActionState
 	{
 		if (!isMaxKi && !isActiveCharge && waitTime < 628f)
 		{
-			// isActiveCharge limits the shake, charge animation and aura setup to a single run.
+			// isActiveCharge limits the shake, charge animation and aura setup to one run per entry.
 			isActiveCharge = true;
 			SingletonMono<CameraFxHandle>.I.ShakeShort();
 			_parent.animator.Play(AnimationIndex.eAnimationIndex.CHARGE);
@@ -27,6 +27,7 @@ public class ChargeKiState : ActionState
 	public override void EnterState()
 	{
 		isMaxKi = false;
+		isActiveCharge = false;
 		// At full KI on the top power level there is nothing to charge, so the idle animation
 		// plays instead.
 		if (_parent.KI >= _parent.currentPowerData.maxKI && _parent.isMaxPowerLevel)

@@ -42,6 +42,7 @@ public class ComboAttackState : ActionState
 				_atkSpeed -= stateData.friction * Time.deltaTime;
 			}
 		}
+		_runStateTime += Time.deltaTime;
 	}
 
 	public override void CheckNextState()
@@ -54,7 +55,7 @@ public class ComboAttackState : ActionState
 
 	public override void EnterState()
 	{
-		_runStateTime = -53f;
+		_runStateTime = 0f;
 		_atkSpeed = stateData.spdMax;
 		_atkDirection = _parent.GetAtkDirection();
 		_isHitOP = false;

@@ -18,7 +18,7 @@ public class DashState2 : ActionState
 	public override void EnterState()
 	{
 		_parent.animator.Play(AnimationIndex.eAnimationIndex.HIT_FLY_REVERSE_1);
-		_runStateTime = 456f;
+		_runStateTime = 0f;
 		isAtk = false;
 		_parent.audioHandle.PlaySound(SoundIndex.TELEPORT);
 		_parent.KI -= stateData.kiCost;
@@ -34,6 +34,7 @@ public class DashState2 : ActionState
 
 	public override void ExcuseState()
 	{
+		_runStateTime += Time.deltaTime;
 		// Nothing happens before waitTime, or once isAtk is set.
 		if (isAtk || !(_runStateTime > stateData.waitTime))
 		{
@@ -52,6 +53,7 @@ public class DashState2 : ActionState
 		{
 			_parent.animator.Play(AnimationIndex.eAnimationIndex.HIT_FORWARD_0);
 		}
+		isAtk = true;
 	}
 
 	/// <summary>

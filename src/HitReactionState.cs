@@ -37,6 +37,7 @@ public class HitReactionState : ActionState
 			// 7.52.
 			_hitSpeed -= hitData.friction * _hitSpeed * Time.deltaTime;
 		}
+		_runStateTime += Time.deltaTime;
 	}
 
 	public override void ReloadState(ReloadStateParam reloadData = null)

@@ -62,8 +62,8 @@ public class KnockbackState2 : ActionState
 			_parent.UpdateFacingEnemy();
 			_parent.canBeDashAtk = false;
 			_parent.audioHandle.PlaySound(SoundIndex.SE436);
-			_parent.moveHandler.move(hitDirection * _hitSpeed * Time.deltaTime);
 		}
+		_parent.moveHandler.move(hitDirection * _hitSpeed * Time.deltaTime);
 		if (_hitSpeed > -105f)
 		{
 			// Decay is proportional to speed. For example, speed 10, friction 2 and dt 0.02 give

@@ -50,15 +50,14 @@ public class NPCDeadState : BasicState
         {
             _velocity.y -= gravity * Time.deltaTime;
 
-            // Friction only slows positive x; a negative x is zeroed the next frame instead of
-            // decaying.
+            // Friction slows x toward zero from either side.
             if (_velocity.x > 0)
             {
                 _velocity.x = _velocity.x - friction * Time.deltaTime;
             }
             else
             {
-                _velocity.x = 0;
+                _velocity.x = Mathf.Min(_velocity.x + friction * Time.deltaTime, 0);
             }
 
 

@@ -41,6 +41,7 @@ public class NPCHitHardState : BasicState
     /// </summary>
     public override void ReloadState(ReloadStateParam reloadData = null)
     {
+        _parent.canBeDashAtk = true;
         _parent.ForceFacingEnemy();
         _parent.ghostEffect.RunGhostFx(_parent.currentPowerData.ghostColor);
 

@@ -36,9 +36,8 @@ public class NPCUltimateMoveS2State : NPCUltimateMoveState
 		_runStateTime = 0;
 		mNumSpawnedProjectile = 0;
 		// Spreads the shots evenly from timeCreate to endTime: e.g. timeCreate 0.5, endTime 2.5, 5
-		// shots gives a 0.5 s gap. A single shot divides by zero and gives an infinite gap, so
-		// only the first shot fires.
-		mDeltaTime = (stateData.endTime - stateData.projectile.timeCreate) / (stateData.numProjectile - 1);
+		// shots gives a 0.5 s gap. A single shot has no gap.
+		mDeltaTime = stateData.numProjectile > 1 ? (stateData.endTime - stateData.projectile.timeCreate) / (stateData.numProjectile - 1) : 0;
 		if(stateData.chargeAuraPrefab.prefab !=null)
 		{
 			Transform auraEffect = _parent.effectSpam.SpawnPrefab(stateData.chargeAuraPrefab.prefab);
@@ -116,7 +115,8 @@ public class NPCUltimateMoveS2State : NPCUltimateMoveState
 
 	public override void CheckNextState()
 	{
-		if (_runStateTime > stateData.endTime)
+		// The last shot is due at endTime, so the volley ends once it has fired.
+		if (_runStateTime > stateData.endTime && mNumSpawnedProjectile >= stateData.numProjectile)
 		{
 			_parent.ChangeState(_parent.idleState);
 		}

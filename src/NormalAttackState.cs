@@ -38,6 +38,13 @@ public class NormalAttackState : ActionState
 		{
 			_parent.animator.Play(AnimationIndex.eAnimationIndex.HIT_NORMAL_0);
 		}
+		else
+		{
+			_parent.animator.Play(AnimationIndex.eAnimationIndex.HIT_NORMAL_1);
+		}
+		isSpawnParticle = false;
+		isSpawnProjectile = false;
+		_runStateTime = 0f;
 	}
 
 	public override bool CanEnterState()

@@ -36,8 +36,7 @@ public class PlayerDeadState : BasicState
 
       if (_parent.isFacingRight)
       {
-        // Pushed away from the facing direction. Only positive x is decayed; a negative x is
-        // zeroed on the first frame.
+        // Pushed away from the facing direction; friction slows x toward zero either way.
         _velocity.x = -500;
       }
       else
@@ -59,7 +58,7 @@ public class PlayerDeadState : BasicState
       }
       else
       {
-        _velocity.x = 0;
+        _velocity.x = Mathf.Min(_velocity.x + friction * Time.deltaTime, 0);
       }
 
       _parent.moveHandler.move(_velocity * Time.deltaTime);

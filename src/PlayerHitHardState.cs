@@ -41,6 +41,7 @@ public class PlayerHitHardState : BasicState
 
   public override void ReloadState(ReloadStateParam reloadData = null)
   {
+    _parent.canBeDashAtk = true;
     _parent.ForceFacingEnemy();
     _parent.ghostEffect.RunGhostFx(_parent.currentPowerData.ghostColor);
     _parent.animator.Play(AnimationIndex.eAnimationIndex.HIT_HARD, string.Empty);

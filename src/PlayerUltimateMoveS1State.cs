@@ -36,6 +36,7 @@ public class PlayerUltimateMoveS1State : PlayerUltimateMoveState
             }
             else if (superSkillData.isEndSkill)
             {
+                SingletonMono<InGameGUI>.I.pushBtn.SetActive(false);
                 _parent.ChangeState(_parent.idleState);
             }
             else if (superSkillData.isHitSuperSkill)
@@ -124,6 +125,7 @@ public class PlayerUltimateMoveS1State : PlayerUltimateMoveState
             mIsStartSkill = true;
             superSkill.StartSkill(_parent);
         }
+        _parent.canBeDashAtk = false;
         MoreMountains.NiceVibrations.MMVibrationManager.AndroidCancelVibrations();
     }
 

@@ -14,6 +14,7 @@ public class PlayerUltimateMoveS2State : PlayerUltimateMoveState
     Vector3 atkDirection;
     public override void ExitState()
     {
+        _parent.canBeDashAtk = false;
         MMVibrationManager.AndroidCancelVibrations();
     }
     public override void LoadData()
@@ -30,9 +31,9 @@ public class PlayerUltimateMoveS2State : PlayerUltimateMoveState
         atkDirection = _parent.GetOpDirection();
         _runStateTime = 0;
         mNumSpawnedProjectile = 0;
-        // With endTime 3, timeCreate 1 and 5 projectiles, shots are 0.5 s apart. The divisor is
-        // zero when numProjectile is 1, giving an infinite or NaN interval.
-        mDeltaTime = (stateData.endTime - stateData.projectile.timeCreate) / (stateData.numProjectile - 1);
+        // With endTime 3, timeCreate 1 and 5 projectiles, shots are 0.5 s apart. A single shot
+        // has no interval.
+        mDeltaTime = stateData.numProjectile > 1 ? (stateData.endTime - stateData.projectile.timeCreate) / (stateData.numProjectile - 1) : 0;
 
         if (stateData.chargeAuraPrefab.prefab != null)
         {
@@ -118,7 +119,8 @@ public class PlayerUltimateMoveS2State : PlayerUltimateMoveState
 
     public override void CheckNextState()
     {
-        if (_runStateTime > stateData.endTime)
+        // The last shot is due at endTime, so the volley ends once it has fired.
+        if (_runStateTime > stateData.endTime && mNumSpawnedProjectile >= stateData.numProjectile)
         {
             _parent.ChangeState(_parent.idleState);
         }

@@ -105,6 +105,7 @@ public class PlayerUltimateMoveS3State : PlayerUltimateMoveState
 
     public override void ExitState()
     {
+        _parent.canBeDashAtk = false;
         _parent.S3UltimateHitCounter = 0;
         MMVibrationManager.AndroidCancelVibrations();
     }

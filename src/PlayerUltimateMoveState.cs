@@ -111,6 +111,7 @@ public class PlayerUltimateMoveState : BasicState {
                 this._parent.OnGetHit(this._parent.GetHitData(HitDataIndexName.ULTIMATE_MOVE_LOSE), Vector3.zero);
 
             } else if (reloadParam.isEndSkill) {
+                SingletonMono<InGameGUI>.I.pushBtn.SetActive(false);
                 this._parent.ChangeState(this._parent.idleState);
 
             } else if (reloadParam.isHitSuperSkill) {

@@ -43,7 +43,7 @@ public class UltimateMoveS1State : IFightState
 		_parent.audioHandle.PlaySound(SoundIndex.AudioSkill);
 		_parent.animator.Play(AnimationIndex.eAnimationIndex.CHARGE_ULTIMATE_MOVE_1, stateData.animationName);
 		atkDirection = _parent.GetOpDirection();
-		_runStateTime = -742f;
+		_runStateTime = 0f;
 		isSpawnProjectile = false;
 		hitUltimateMove = false;
 		mIsStartSkill = false;
@@ -63,6 +63,7 @@ public class UltimateMoveS1State : IFightState
 			_parent._oppenent.AlertUltimateMove();
 			_parent.canBeDashAtk = true;
 		}
+		_runStateTime += Time.deltaTime;
 	}
 
 	public override bool CanEnterState()
@@ -80,6 +81,7 @@ public class UltimateMoveS1State : IFightState
 			mIsStartSkill = true;
 			superSkill.StartSkill(_parent);
 		}
+		_parent.canBeDashAtk = false;
 		MoreMountains.NiceVibrations.MMVibrationManager.AndroidCancelVibrations();
 	}
 

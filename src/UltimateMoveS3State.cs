@@ -26,7 +26,7 @@ public class UltimateMoveS3State : IFightState
 		_parent.animator.Play(AnimationIndex.eAnimationIndex.HIT_NORMAL_1, stateData.animationName);
 		isSpawnProjectile = false;
 		atkDirection = _parent.GetOpDirection();
-		_runStateTime = 1210f;
+		_runStateTime = 0f;
 		// The charge aura is optional, and a null prefab skips it.
 		if (stateData.chargeAuraPrefab.prefab != null)
 		{
@@ -49,6 +49,7 @@ public class UltimateMoveS3State : IFightState
 			_parent._oppenent.AlertUltimateMove();
 			_parent.canBeDashAtk = true;
 		}
+		_runStateTime += Time.deltaTime;
 	}
 
 	public override bool CanEnterState()
@@ -60,6 +61,7 @@ public class UltimateMoveS3State : IFightState
 	{
 		// The hit counter is reset on every exit, so the next use starts from zero.
 		_parent.S3UltimateHitCounter = 0;
+		_parent.canBeDashAtk = false;
 		MoreMountains.NiceVibrations.MMVibrationManager.AndroidCancelVibrations();
 	}
 

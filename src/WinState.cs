@@ -5,7 +5,7 @@ public class WinState : IFightState
 {
 	private PlayerControl _parent;
 
-	private float gravity;
+	private float gravity = 500f;
 
 	private Vector2 _velocity;
 

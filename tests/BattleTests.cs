@@ -151,6 +151,91 @@ public class BattleTests
         Assert.True(Hp(shows[11], "P2Hub") < before - 0.1f, "the ultimate hits hard");
     }
 
+    // A training match in this process, P1 and P2 picked by their slots (0 Goku, 1 Vegeta), the difficulty set before it starts.
+    static InProcessGame TrainingGame(int p1, int p2, GameDifficult difficult = GameDifficult.MEDIUM)
+    {
+        var game = new InProcessGame(PlayerRun.MenuDataFolder(), new[] { "wait 3", "call OnStartGame", "wait 1", "call OnSelectMode 3", "call OnGo", "wait 1" });
+        DataManager.I.saveData.gameDifficult = difficult;
+        game.Do("click BTN_CHOOSE " + p1, "call OnP1ChooseDone", "click BTN_CHOOSE " + p2, "call OnP2ChooseDone", "wait 3", "call OnClose", "wait 5");
+        return game;
+    }
+
+    // Charge to full ki, then charge once more at full ki to transform.
+    static readonly string[] Transform = { "hold CHARGE 4", "hold CHARGE 0.1", "wait 2" };
+
+    [Fact]
+    public void FightersKnockedOutInMidairDriftAwayFromTheOpponentOnEitherSide()
+    {
+        var game = new InProcessGame(PlayerRun.NewDataFolder(), new[] { "wait 5", "axis Vertical 1", "wait 0.6", "axis Vertical 0" });
+        PlayerControl player = game.Fighter<PlayerControl>();
+        float x = player._trans.position.x;
+        Assert.True(player.isFacingRight && !player.moveHandler.isGrounded);
+        game.Ko<PlayerControl>();
+        game.Do("wait 1");
+        Assert.True(player._trans.position.x < x - 50, "the player drifts left: " + player._trans.position.x);
+
+        game = new InProcessGame(PlayerRun.NewDataFolder(), new[] { "wait 5" });
+        NpcControl npc = game.Fighter<NpcControl>();
+        npc._trans.position = new UnityEngine.Vector3(-150, 0, 0);
+        game.Do("wait 0.1");
+        x = npc._trans.position.x;
+        Assert.True(npc.isFacingRight && !npc.moveHandler.isGrounded);
+        game.Ko<NpcControl>();
+        game.Do("wait 1");
+        Assert.True(npc._trans.position.x < x - 50, "the AI drifts left: " + npc._trans.position.x);
+    }
+
+    [Fact]
+    public void AnS2VolleyFiresEveryShotForThePlayerAndTheAi()
+    {
+        // Vegeta's second level fires a volley at a training AI that stands still, so every shot hits.
+        var game = TrainingGame(1, 0);
+        PlayerControl player = game.Fighter<PlayerControl>();
+        NpcControl npc = game.Fighter<NpcControl>();
+        game.Do(Transform.Concat(new[] { "hold CHARGE 4", "hold CHARGE 0.5" }).ToArray());
+        int hp = npc.HP;
+        game.Do("press KI", "wait 4");
+        UltimateMoveS2Data volley = player.currentPowerData.ultimateMoveS2Data;
+        Assert.Equal(hp - volley.numProjectile * player.GetHitData(HitDataIndexName.ULTIMATE_MOVE_0).dame, npc.HP);
+
+        // The AI as Vegeta, at its second level, fires the same volley at the idle player.
+        game = TrainingGame(0, 0);
+        player = game.Fighter<PlayerControl>();
+        npc = game.Fighter<NpcControl>();
+        npc.PowerUpLevel();
+        npc.KI = 100;
+        hp = player.HP;
+        npc.ChangeState(npc.ultimateMoveState);
+        game.Do("wait 4");
+        Assert.Equal(hp - volley.numProjectile * npc.GetHitData(HitDataIndexName.ULTIMATE_MOVE_0).dame, player.HP);
+    }
+
+    [Fact]
+    public void LeavingTheS3UltimateInItsChargeWindowEndsTheDashOpening()
+    {
+        var game = TrainingGame(1, 0);
+        PlayerControl player = game.Fighter<PlayerControl>();
+        game.Do(Transform.Concat(Transform).Concat(new[] { "hold CHARGE 4", "hold CHARGE 0.5", "press KI", "wait 0.3" }).ToArray());
+        Assert.IsType<PlayerUltimateMoveS3State>(player.currentState);
+        Assert.True(player.canBeDashAtk);
+        // A blocked hit reloads the state, which leaves it.
+        player.currentState.ReloadState(null);
+        Assert.IsType<PlayerIdleState>(player.currentState);
+        Assert.False(player.canBeDashAtk);
+    }
+
+    [Fact]
+    public void ATransformAtFullHpStaysAtFullHpOnEasyAndHell()
+    {
+        var game = TrainingGame(0, 0, GameDifficult.EASY);
+        game.Do(Transform);
+        Assert.Equal(1f, InGameGUI.I.p1Hub.IMG_HP.fillAmount);
+
+        game = TrainingGame(0, 0, GameDifficult.HELL);
+        game.Fighter<NpcControl>().PowerUpLevel();
+        Assert.Equal(1f, InGameGUI.I.p2Hub.IMG_HP.fillAmount);
+    }
+
     [Fact]
     public void HeldGuardTakesTheArcadeAisHitsWithoutLosingHp()
     {
