@@ -21,8 +21,9 @@ public class AudioHandle : MonoBehaviour
         {
             SoundList[i] = new Sound(_soundList[i]);
             // Each sound gets its own new GameObject and AudioSource, named like "Player_sound_0",
-            // so sounds can overlap.
+            // so sounds can overlap; it is a child of the fighter, so it goes with it.
             var go = new GameObject(gameObject.name + "_sound_" + i.ToString());
+            go.transform.SetParent(transform);
             SoundList[i].SetSource(go.AddComponent<AudioSource>());
         }
     }

@@ -27,7 +27,7 @@ public class CounterKi : BaseSkill
 
 	void OnSpawned(SpawnPool pool)
 	{
-		// Losing the parent despawns after lifeTime with no hit effect.
+		// Each spawn starts without a hit and despawns after lifeTime.
 		willHit = false;
 		pool.Despawn(transform, lifeTime);
 	}

@@ -42,9 +42,13 @@ public class FingerBeam : BaseSkill
 			_hited = new List<int>();
 			
 			_offsetMaterial = midPoint.GetComponent<SpriteRenderer>().material;
-			maxWidth = startPoint.GetComponent<SpriteRenderer> ().sprite.rect.size.x;
-			minWidth = midPoint.GetComponent<SpriteRenderer> ().sprite.rect.size.x;
-			totalWidth = endPoint.GetComponent<SpriteRenderer> ().sprite.rect.size.x; 
+			// Sprite widths in world units: pixels over the sprite's pixels per unit.
+			Sprite startSprite = startPoint.GetComponent<SpriteRenderer> ().sprite;
+			Sprite midSprite = midPoint.GetComponent<SpriteRenderer> ().sprite;
+			Sprite endSprite = endPoint.GetComponent<SpriteRenderer> ().sprite;
+			maxWidth = startSprite.rect.size.x / startSprite.pixelsPerUnit;
+			minWidth = midSprite.rect.size.x / midSprite.pixelsPerUnit;
+			totalWidth = endSprite.rect.size.x / endSprite.pixelsPerUnit; 
 			_collider = GetComponent<BoxCollider2D>();
 		} else {
 			_hited.Clear();

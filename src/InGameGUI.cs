@@ -29,6 +29,8 @@ public class InGameGUI : SingletonMono<InGameGUI>
     IEnumerator PlayReadyAct()
     {
         SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.READY);
+        // Shown again on every intro, since the last one hid it.
+        readyImg.gameObject.SetActive(true);
         readyImg.DOScale(1, 0.2f);
         yield return new WaitForSeconds(1f);
         readyImg.DOScale(0, 0.2f);

@@ -110,7 +110,7 @@ public class Kameha : BaseSkill
 		// section.
 		maxlenght = startObjLenght + endObjLenght;
 		Vector3 endPos = endPoint.position;
-		endPos = startPoint.position + startPoint.right * dirX * maxlenght * this.transform.lossyScale.x;
+		endPos = startPoint.position + startPoint.right * dirX * maxlenght * Mathf.Abs (this.transform.lossyScale.x);
 		endPoint.position = endPos;
 		Vector2 objSize = thisCollider.size;
 		objSize.x = maxlenght;
@@ -128,11 +128,11 @@ public class Kameha : BaseSkill
 	void OnTravel ()
 	{
 		Vector3 _dir = startPoint.right * dirX;
-		// Growth is divided by lossyScale.x so the speed is in world units while the length is
-		// kept in local units.
-		maxlenght = maxlenght + (speed - knockspeed) * Time.deltaTime / this.transform.lossyScale.x;
+		// Growth is divided by the size of lossyScale.x so the speed is in world units while the
+		// length is kept in local units; dirX alone gives the direction.
+		maxlenght = maxlenght + (speed - knockspeed) * Time.deltaTime / Mathf.Abs (this.transform.lossyScale.x);
 		Vector3 endPos = endPoint.position;
-		endPos = startPoint.position + _dir * (maxlenght - 1) * this.transform.lossyScale.x;
+		endPos = startPoint.position + _dir * (maxlenght - 1) * Mathf.Abs (this.transform.lossyScale.x);
 		endPoint.position = endPos;
 		Vector2 _size = thisCollider.size;
 		_size.x = maxlenght;
@@ -149,6 +149,7 @@ public class Kameha : BaseSkill
 		textureScale.x = scale.x;
 		midObj.material.mainTextureScale = textureScale;
 		midObjTxtureOffset.x = Time.time * -5;
+		midObj.material.mainTextureOffset = midObjTxtureOffset;
 		// The opposing push only counts for the frame it was set, so it has to be applied again
 		// every frame.
 		knockspeed = 0;

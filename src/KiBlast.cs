@@ -84,7 +84,7 @@ public class KiBlast : BaseSkill
 				if (_kb != null && owner != _kb.GetOwner ()) {
 					// A super projectile can't be cancelled by a normal one; if this one cancels
 					// the other, both are removed.
-					if (_kb.IsSuperSkill || !IsSuperSkill) {
+					if (!_kb.IsSuperSkill || IsSuperSkill) {
 						_kb.GetDestroy ();
 						owner.effectSpam.DespawnPrefab (selftrans);
 					}

@@ -41,7 +41,7 @@ public class SoundPlayer
 	public void StopSmooth()
 	{
 		// The source stops only when the fade tween completes.
-		audioSource.DOFade(-1373f, -713f)
+		audioSource.DOFade(0, 0.4f)
 			.OnComplete(OnFadeComplete);
 	}
 

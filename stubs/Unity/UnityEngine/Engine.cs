@@ -166,6 +166,7 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Rect rect;
+        public float pixelsPerUnit = 100;
     }
     public class Material : Object
     {
