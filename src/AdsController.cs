@@ -11,6 +11,7 @@ using Random = UnityEngine.Random;
 /// </summary>
 public class AdsController : SingletonMono<AdsController>
 {
+    private Action<bool> _rewardVideoAvailableCallback;
     private Action<bool> _offerWallAvailableCallback;
     private Action<AdsManager.AdsVideoEndError> _videoCallback;
 
@@ -26,7 +27,7 @@ public class AdsController : SingletonMono<AdsController>
 
     private void RewardedVideoAvailabilityChangedEvent(bool canShowAd)
     {
-        _offerWallAvailableCallback?.Invoke(canShowAd);
+        _rewardVideoAvailableCallback?.Invoke(canShowAd);
     }
     private void OfferWallAvailabilityChangedEvent(bool available)
     {
@@ -45,11 +46,16 @@ public class AdsController : SingletonMono<AdsController>
 
     private void RewardedVideoAdShowFailedEvent(IronSourceError error)
     {
+        // A failed show ends without the reward, so the caller still gets its result.
+        _videoCallback?.Invoke(AdsManager.AdsVideoEndError.UserCancel);
         _videoCallback = null;
     }
 
     private void RewardedVideoAdClosedEvent()
     {
+        // The reward counts if it arrived before the close; the callback runs once per show.
+        _videoCallback?.Invoke(_isRewardedVideoCompleted ? AdsManager.AdsVideoEndError.None : AdsManager.AdsVideoEndError.UserCancel);
+        _videoCallback = null;
         // Closing a rewarded video brings back the banner; ShowBanner itself skips buyers of ad
         // removal.
         ShowBanner();
@@ -118,6 +124,19 @@ public class AdsController : SingletonMono<AdsController>
 
         IronSource.Agent.init(_appKey, IronSourceAdUnits.REWARDED_VIDEO, IronSourceAdUnits.INTERSTITIAL,
             IronSourceAdUnits.BANNER);
+        _rewardVideoAvailableCallback = rewardVideoAvailableCallback;
+        _offerWallAvailableCallback = offerWallAvailableCallback;
+        IronSourceEvents.onRewardedVideoAvailabilityChangedEvent += RewardedVideoAvailabilityChangedEvent;
+        IronSourceEvents.onRewardedVideoAdRewardedEvent += RewardedVideoAdRewardedEvent;
+        IronSourceEvents.onRewardedVideoAdShowFailedEvent += RewardedVideoAdShowFailedEvent;
+        IronSourceEvents.onRewardedVideoAdClosedEvent += RewardedVideoAdClosedEvent;
+        IronSourceEvents.onOfferwallAvailableEvent += OfferWallAvailabilityChangedEvent;
+        IronSourceEvents.onInterstitialAdShowSucceededEvent += InterstitialShowSucceededEvent;
+        IronSourceEvents.onInterstitialAdShowFailedEvent += InterstitialShowFailedEvent;
+        IronSourceEvents.onInterstitialAdClosedEvent += InterstitialClosedEvent;
+        IronSourceEvents.onBannerAdLoadFailedEvent += BannerAdLoadFailedEvent;
+        IronSourceEvents.onBannerAdScreenPresentedEvent += BannerAdShowedEvent;
+        IronSourceEvents.onBannerAdScreenDismissedEvent += BannerAdClosedEvent;
     }
 
     private void InterstitialClickedEvent()

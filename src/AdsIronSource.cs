@@ -151,8 +151,8 @@ public class AdsIronSource : Singleton<AdsIronSource>
 
     private void RewardedVideoAdShowFailedEvent(IronSourceError e)
     {
-        // The callback is dropped without being called, so the caller gets no result for a failed
-        // show.
+        // A failed show ends without the reward, so the caller still gets its result, once.
+        rewardVideoCallback?.Invoke(AdsManager.AdsVideoEndError.UserCancel);
         rewardVideoCallback = null;
     }
     #endregion

@@ -47,6 +47,11 @@ public class CharacterItem : MonoBehaviour {
 		} else {
 			// Trial background only while still locked; unlocked characters use SPR_NORMAL.
 			IMG_BG.sprite = (_canTrial && !_isUnlocked) ? SPR_TRIAL : SPR_NORMAL;
+			// A locked character turns gray again, as ShowData drew it.
+			if (!_isUnlocked && !_canTrial) {
+				IMG_AVATAR.material = SingletonMono<GlobalGUI>.I.GrayscaleMaterial;
+				IMG_BG.material = SingletonMono<GlobalGUI>.I.GrayscaleMaterial;
+			}
 		}
 	}
 			

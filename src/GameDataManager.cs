@@ -223,8 +223,8 @@ public class GameDataManager : Singleton<GameDataManager>, ISaveData
     }
     public string GetPayTypeAlt()
     {
-        if (_saveData.TotalIAPSpent >= 21) return "Super Whale";
-        if (_saveData.TotalIAPSpent >= 94) return "Whale";
+        if (_saveData.TotalIAPSpent >= 94) return "Super Whale";
+        if (_saveData.TotalIAPSpent >= 21) return "Whale";
         if (_saveData.TotalIAPSpent >= 6) return "Dolphin";
         if (_saveData.TotalIAPSpent >= 1) return "Minnow";
         return "Free";

@@ -13,8 +13,10 @@ internal sealed class ImageSharer
             .SetAction("android.intent.action.SEND")
             .SetType("image/jpeg");
         intent.PutExtra("android.intent.extra.STREAM", AndroidUri.Parse(uri));
-        // An activity is started only when withChooser is set.
+        // withChooser asks the user to pick the app; otherwise the intent goes straight out.
         if (withChooser)
             AGUtils.StartActivityWithChooser(intent.AJO, chooserTitle);
+        else
+            AGUtils.StartActivity(intent.AJO);
     }
 }

@@ -39,7 +39,7 @@ namespace BravoMex.AndroidGoodies
 
         public Notification.GroupAlert GroupAlertBehaviour
         {
-            get { return (Notification.GroupAlert) AJO.CallInt("getGroupAlertBehaviour"); }
+            get { return (Notification.GroupAlert) AJO.CallInt("getGroupAlertBehavior"); }
         }
 
         public Texture2D LargeIcon
@@ -144,8 +144,12 @@ namespace BravoMex.AndroidGoodies
         private Texture2D LoadIconTexture(string getterName)
         {
             // getterName must name a Java method returning an icon whose URI can be read; the
-            // texture is loaded from that URI string.
+            // texture is loaded from that URI string. A notification without that icon has none.
             AndroidJavaObject icon = AJO.CallAJO(getterName);
+            if (icon == null)
+            {
+                return null;
+            }
             string uri = icon.CallAJO("getUri").JavaToString();
             return AGFileUtils.ImageUriToTexture2D(uri);
         }

@@ -24,6 +24,10 @@ namespace BravoMex.AndroidGoodies.Internal
             return false;
         }
 
+        public static void StartActivity(AndroidJavaObject intent)
+        {
+        }
+
         public static void StartActivityWithChooser(AndroidJavaObject intent, string chooserTitle)
         {
         }

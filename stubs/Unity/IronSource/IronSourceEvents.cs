@@ -13,6 +13,7 @@ public static class IronSourceEvents
     public static event Action onRewardedVideoAdEndedEvent;
     public static event Action<IronSourcePlacement> onRewardedVideoAdRewardedEvent;
     public static ErrorEvent onRewardedVideoAdShowFailedEvent;
+    public static event Action<bool> onOfferwallAvailableEvent;
 
     public static ErrorEvent onInterstitialAdLoadFailedEvent;
     public static event Action onInterstitialAdShowSucceededEvent;
