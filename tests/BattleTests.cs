@@ -176,8 +176,9 @@ public class BattleTests
 
         game = new InProcessGame(PlayerRun.NewDataFolder(), new[] { "wait 5" });
         NpcControl npc = game.Fighter<NpcControl>();
-        npc._trans.position = new UnityEngine.Vector3(-150, 0, 0);
+        npc._trans.position = new UnityEngine.Vector3(-150, 50, 0);
         game.Do("wait 0.1");
+        npc.UpdateFacingEnemy();
         x = npc._trans.position.x;
         Assert.True(npc.isFacingRight && !npc.moveHandler.isGrounded);
         game.Ko<NpcControl>();
