@@ -15,6 +15,14 @@ public class DateTimeHelper
         return DateTime.Now;
     }
 
+    /// <summary>
+    /// Today as a count of days, so two values are equal only on the same date.
+    /// </summary>
+    public static int GetDayNumber()
+    {
+        return (GetTimeNow().Date - DateTime.MinValue).Days;
+    }
+
     public static DateTime GetTimeNow(long ticks)
     {
         return new DateTime(ticks);

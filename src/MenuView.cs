@@ -247,7 +247,7 @@ public class MenuView : View
             // dayLogin holds the claim's date as a count of days, so the same day of a later month
             // differs. The label ticks once a second until the day changes, then shows "CAN CLAIM"
             // and the coroutine ends.
-            if ((DateTimeHelper.GetTimeNow().Date - DateTime.MinValue).Days == SingletonMono<DataManager>.I.saveData.dayLogin)
+            if (DateTimeHelper.GetDayNumber() == SingletonMono<DataManager>.I.saveData.dayLogin)
             {
                 LBL_DAILY_LOGIN_TIME.text = TimeRemainToString(GetTodayTimeRemainSeconds());
                 yield return new WaitForSeconds(1);
@@ -381,7 +381,7 @@ public class MenuView : View
 
     private void CheckDailyLoginReward()
     {
-        if ((DateTimeHelper.GetTimeNow().Date - DateTime.MinValue).Days != SingletonMono<DataManager>.I.saveData.dayLogin)
+        if (DateTimeHelper.GetDayNumber() != SingletonMono<DataManager>.I.saveData.dayLogin)
         {
             OBJ_DAILY_LOGIN_NOTE.SetActive(true);
             LBL_DAILY_LOGIN_TIME.text = "CAN CLAIM";
@@ -410,7 +410,7 @@ public class MenuView : View
     public void OnDailyLoginReward()
     {
         SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.CLICK);
-        int day = (DateTimeHelper.GetTimeNow().Date - DateTime.MinValue).Days;
+        int day = DateTimeHelper.GetDayNumber();
 
         // A reward is granted only when today's day differs from dayLogin. CheckDailyLoginReward
         // then re-reads dayLogin to choose between "CAN CLAIM" and the countdown.
