@@ -71,9 +71,9 @@ public class GameManager : SingletonMono<GameManager>
         defaultViewIndex = ViewIndex.SelectModeView;
     }
 
-    private void OnMainSceneLoaded(Scene arg0, LoadSceneMode arg1)
+    private void OnMainSceneLoaded(Scene scene, LoadSceneMode mode)
     {
-        if (arg0.buildIndex == SceneIndex.MainScene)
+        if (scene.buildIndex == SceneIndex.MainScene)
         {
             ViewManager.SwitchView(defaultViewIndex, () => { GlobalGUI.I.loadMainMenu.HideBackground(); });
         }
