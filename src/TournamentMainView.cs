@@ -48,22 +48,22 @@ public class TournamentMainView : View
 			CoinReward.GetComponent<UnityEngine.UI.Text>().text = string.Format("Champion Reward:     x{0}", Singleton<TournamentManager>.I.GetDiamondReward(SingletonMono<GameManager>.I.gameDifficult));
 		}
 		bool isPlayerAlive = Singleton<TournamentManager>.I.IsPlayerAlive();
-		System.Collections.Generic.List<string> fighterListAtRound = Singleton<TournamentManager>.I.GetFighterListAtRound(0);
-		System.Collections.Generic.List<string> fighterListAtRound2 = Singleton<TournamentManager>.I.GetFighterListAtRound(1);
-		System.Collections.Generic.List<string> fighterListAtRound3 = Singleton<TournamentManager>.I.GetFighterListAtRound(2);
-		System.Collections.Generic.List<string> fighterListAtRound4 = Singleton<TournamentManager>.I.GetFighterListAtRound(3);
-		System.Collections.Generic.List<string> fighterListAtRound5 = Singleton<TournamentManager>.I.GetFighterListAtRound(4);
+		System.Collections.Generic.List<string> fighterListAtRound0 = Singleton<TournamentManager>.I.GetFighterListAtRound(0);
+		System.Collections.Generic.List<string> fighterListAtRound1 = Singleton<TournamentManager>.I.GetFighterListAtRound(1);
+		System.Collections.Generic.List<string> fighterListAtRound2 = Singleton<TournamentManager>.I.GetFighterListAtRound(2);
+		System.Collections.Generic.List<string> fighterListAtRound3 = Singleton<TournamentManager>.I.GetFighterListAtRound(3);
+		System.Collections.Generic.List<string> fighterListAtRound4 = Singleton<TournamentManager>.I.GetFighterListAtRound(4);
 		for (int i = 0; i < FightersRound0.Length; i++)
 		{
 			// Slots are filled from the end, so list index 0 lands in the last slot of each array.
 			// The round-0 list is not null-checked and must hold at least FightersRound0.Length
 			// names.
-			FightersRound0[FightersRound0.Length - 1 - i].SetFighter(fighterListAtRound[i]);
+			FightersRound0[FightersRound0.Length - 1 - i].SetFighter(fighterListAtRound0[i]);
 			// A fighter missing from the next round's list is shown as knocked out. A null next
 			// list means that round hasn't been reached yet, so nobody is marked.
-			if (fighterListAtRound2 != null && !fighterListAtRound2.Exists((string x) =>
+			if (fighterListAtRound1 != null && !fighterListAtRound1.Exists((string x) =>
 			{
-				return x == fighterListAtRound[i];
+				return x == fighterListAtRound0[i];
 			}))
 			{
 				FightersRound0[FightersRound0.Length - 1 - i].SetLose();
@@ -73,10 +73,10 @@ public class TournamentMainView : View
 		for (int i = 0; i < FightersRound1.Length; i++)
 		{
 			// An unreached round shows empty slots (string.Empty) rather than names.
-			FightersRound1[FightersRound1.Length - 1 - i].SetFighter((fighterListAtRound2 == null) ? string.Empty : fighterListAtRound2[i]);
-			if (fighterListAtRound2 != null && fighterListAtRound3 != null && !fighterListAtRound3.Exists((string x) =>
+			FightersRound1[FightersRound1.Length - 1 - i].SetFighter((fighterListAtRound1 == null) ? string.Empty : fighterListAtRound1[i]);
+			if (fighterListAtRound1 != null && fighterListAtRound2 != null && !fighterListAtRound2.Exists((string x) =>
 			{
-				return x == fighterListAtRound2[i];
+				return x == fighterListAtRound1[i];
 			}))
 			{
 				FightersRound1[FightersRound1.Length - 1 - i].SetLose();
@@ -84,10 +84,10 @@ public class TournamentMainView : View
 		}
 		for (int i = 0; i < FightersRound2.Length; i++)
 		{
-			FightersRound2[FightersRound2.Length - 1 - i].SetFighter((fighterListAtRound3 == null) ? string.Empty : fighterListAtRound3[i]);
-			if (fighterListAtRound3 != null && fighterListAtRound4 != null && !fighterListAtRound4.Exists((string x) =>
+			FightersRound2[FightersRound2.Length - 1 - i].SetFighter((fighterListAtRound2 == null) ? string.Empty : fighterListAtRound2[i]);
+			if (fighterListAtRound2 != null && fighterListAtRound3 != null && !fighterListAtRound3.Exists((string x) =>
 			{
-				return x == fighterListAtRound3[i];
+				return x == fighterListAtRound2[i];
 			}))
 			{
 				FightersRound2[FightersRound2.Length - 1 - i].SetLose();
@@ -95,10 +95,10 @@ public class TournamentMainView : View
 		}
 		for (int i = 0; i < FightersRound3.Length; i++)
 		{
-			FightersRound3[FightersRound3.Length - 1 - i].SetFighter((fighterListAtRound4 == null) ? string.Empty : fighterListAtRound4[i]);
-			if (fighterListAtRound4 != null && fighterListAtRound5 != null && !fighterListAtRound5.Exists((string x) =>
+			FightersRound3[FightersRound3.Length - 1 - i].SetFighter((fighterListAtRound3 == null) ? string.Empty : fighterListAtRound3[i]);
+			if (fighterListAtRound3 != null && fighterListAtRound4 != null && !fighterListAtRound4.Exists((string x) =>
 			{
-				return x == fighterListAtRound4[i];
+				return x == fighterListAtRound3[i];
 			}))
 			{
 				FightersRound3[FightersRound3.Length - 1 - i].SetLose();
@@ -106,13 +106,13 @@ public class TournamentMainView : View
 		}
 		// The round-4 list holds the champion at index 0. Before that, the final slot is given
 		// null rather than string.Empty.
-		if (fighterListAtRound5 == null)
+		if (fighterListAtRound4 == null)
 		{
 			FighterFinal.SetFighter(null);
 		}
 		else
 		{
-			FighterFinal.SetFighter(fighterListAtRound5[0]);
+			FighterFinal.SetFighter(fighterListAtRound4[0]);
 		}
 		// Rounds 0 to 3 are fought. Once GetRound reaches 4 with the player alive, the button
 		// switches to claiming the prize.
