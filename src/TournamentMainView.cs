@@ -42,8 +42,8 @@ public class TournamentMainView : View
 		else
 		{
 			FighterReward.SetActive(false);
-			DiamondReward.SetActive(((int)SingletonMono<GameManager>.I.gameDifficult > 1));
-			CoinReward.SetActive(((int)SingletonMono<GameManager>.I.gameDifficult <= 1));
+			DiamondReward.SetActive((SingletonMono<GameManager>.I.gameDifficult > GameDifficult.MEDIUM));
+			CoinReward.SetActive((SingletonMono<GameManager>.I.gameDifficult <= GameDifficult.MEDIUM));
 			DiamondReward.GetComponent<UnityEngine.UI.Text>().text = string.Format("Champion Reward:     x{0}", Singleton<TournamentManager>.I.GetDiamondReward(SingletonMono<GameManager>.I.gameDifficult));
 			CoinReward.GetComponent<UnityEngine.UI.Text>().text = string.Format("Champion Reward:     x{0}", Singleton<TournamentManager>.I.GetDiamondReward(SingletonMono<GameManager>.I.gameDifficult));
 		}
@@ -166,7 +166,7 @@ public class TournamentMainView : View
 					SingletonMono<DataManager>.I.UnlockNewCharacter(CurrencyType.ADS, 0, TournamentMainView.sFighterRewardName);
 					SingletonMono<DataManager>.I.SaveGameData();
 				}
-				else if ((int)Singleton<TournamentManager>.I.CurrentDifficult > 1)
+				else if (Singleton<TournamentManager>.I.CurrentDifficult > GameDifficult.MEDIUM)
 				{
 					messageDialogParams.msg = string.Format("You have win {0} Diamond!!", Singleton<TournamentManager>.I.GetDiamondReward(Singleton<TournamentManager>.I.CurrentDifficult));
 					SingletonMono<DataManager>.I.AddDiamond(Singleton<TournamentManager>.I.GetDiamondReward(Singleton<TournamentManager>.I.CurrentDifficult));
