@@ -231,14 +231,14 @@ public class TournamentManager : Singleton<TournamentManager>, ISaveData
             {
                 // A fighter in SUPER_UNIT beats a fighter who is not. When both or neither are in
                 // it, the winner is a coin flip.
-                bool isPlayerSplitForm1 = Array.Exists(SUPER_UNIT, x => x == currentFighter[i * 2]);
-                bool isPlayerForm2 = Array.Exists(SUPER_UNIT, x => x == currentFighter[i * 2 + 1]);
-                if (isPlayerSplitForm1 && !isPlayerForm2)
+                bool isFirstSuperUnit = Array.Exists(SUPER_UNIT, x => x == currentFighter[i * 2]);
+                bool isSecondSuperUnit = Array.Exists(SUPER_UNIT, x => x == currentFighter[i * 2 + 1]);
+                if (isFirstSuperUnit && !isSecondSuperUnit)
                 {
                     saveGameData.ResultList.Add(1);// thấy vượt trội
 
                 }
-                else if (!isPlayerSplitForm1 && isPlayerForm2)
+                else if (!isFirstSuperUnit && isSecondSuperUnit)
                 {
                     saveGameData.ResultList.Add(0);// thua
 
