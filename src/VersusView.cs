@@ -26,7 +26,7 @@ public class VersusView : View
 
     public Text stageName;
 
-    int HighlightVSIndex;
+    int mapIndex;
 
     public GameObject P1DoneBtn;
     public GameObject P1TrialBtn;
@@ -69,7 +69,7 @@ public class VersusView : View
     {
         GameManager.I.HaveViewAdsTrial = false;
         GameManager.I.RandomMap();
-        HighlightVSIndex = GameManager.I.map;
+        mapIndex = GameManager.I.map;
 
         if (stageName != null)
         {
@@ -400,12 +400,12 @@ public class VersusView : View
 
     public void OnChangeStage()
     {
-        HighlightVSIndex++;
+        mapIndex++;
         // Wraps to the first stage after the last one.
-        if (HighlightVSIndex >= ConfigDataManager.configBattleMap.records.Count)
-            HighlightVSIndex = 0;
-        GameManager.I.map = HighlightVSIndex;
-        ConfigBattleMapRecord mapData = ConfigDataManager.configBattleMap.records[HighlightVSIndex];
+        if (mapIndex >= ConfigDataManager.configBattleMap.records.Count)
+            mapIndex = 0;
+        GameManager.I.map = mapIndex;
+        ConfigBattleMapRecord mapData = ConfigDataManager.configBattleMap.records[mapIndex];
         if (stageName != null)
         {
             stageName.text = mapData.name;
