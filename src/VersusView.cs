@@ -249,11 +249,11 @@ public class VersusView : View
             }
         }
 
-        var npc = fighterList[fighterList.Count - 1];
-        npc.transform.SetSiblingIndex(sortIndex++);
-        npc.ShowData("black", true, false);
-        npc.BTN_CHOOSE.onClick.RemoveAllListeners();
-        npc.BTN_CHOOSE.onClick.AddListener(() =>
+        var stickmanItem = fighterList[fighterList.Count - 1];
+        stickmanItem.transform.SetSiblingIndex(sortIndex++);
+        stickmanItem.ShowData("black", true, false);
+        stickmanItem.BTN_CHOOSE.onClick.RemoveAllListeners();
+        stickmanItem.BTN_CHOOSE.onClick.AddListener(() =>
         {
             AudioManager.I.PlaySound(MenuSoundIndex.CHOOSE);
             SetPlayer(fighterList.Count - 1);
