@@ -137,7 +137,7 @@ public class VersusView : View
             return false;
         // A price type whose enum value is 0 counts the same as DIAMOND. Only fighters with a
         // positive price can be tried; out-of-range indices return false.
-        return (ConfigDataManager.configFighter.records[index].price_type == CurrencyType.DIAMOND || (int)ConfigDataManager.configFighter.records[index].price_type == 0) && ConfigDataManager.configFighter.records[index].unlock_price > 0;
+        return (ConfigDataManager.configFighter.records[index].price_type == CurrencyType.DIAMOND || ConfigDataManager.configFighter.records[index].price_type == CurrencyType.ZENIE) && ConfigDataManager.configFighter.records[index].unlock_price > 0;
     }
 
     void SetupDataFighter()
