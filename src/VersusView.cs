@@ -26,7 +26,7 @@ public class VersusView : View
 
     public Text stageName;
 
-    int HighlightVSIndex;
+    int mapIndex;
 
     public GameObject P1DoneBtn;
     public GameObject P1TrialBtn;
@@ -69,7 +69,7 @@ public class VersusView : View
     {
         GameManager.I.HaveViewAdsTrial = false;
         GameManager.I.RandomMap();
-        HighlightVSIndex = GameManager.I.map;
+        mapIndex = GameManager.I.map;
 
         if (stageName != null)
         {
@@ -137,7 +137,7 @@ public class VersusView : View
             return false;
         // A price type whose enum value is 0 counts the same as DIAMOND. Only fighters with a
         // positive price can be tried; out-of-range indices return false.
-        return (ConfigDataManager.configFighter.records[index].price_type == CurrencyType.DIAMOND || (int)ConfigDataManager.configFighter.records[index].price_type == 0) && ConfigDataManager.configFighter.records[index].unlock_price > 0;
+        return (ConfigDataManager.configFighter.records[index].price_type == CurrencyType.DIAMOND || ConfigDataManager.configFighter.records[index].price_type == CurrencyType.ZENIE) && ConfigDataManager.configFighter.records[index].unlock_price > 0;
     }
 
     void SetupDataFighter()
@@ -249,11 +249,11 @@ public class VersusView : View
             }
         }
 
-        var npc = fighterList[fighterList.Count - 1];
-        npc.transform.SetSiblingIndex(sortIndex++);
-        npc.ShowData("black", true, false);
-        npc.BTN_CHOOSE.onClick.RemoveAllListeners();
-        npc.BTN_CHOOSE.onClick.AddListener(() =>
+        var stickmanItem = fighterList[fighterList.Count - 1];
+        stickmanItem.transform.SetSiblingIndex(sortIndex++);
+        stickmanItem.ShowData("black", true, false);
+        stickmanItem.BTN_CHOOSE.onClick.RemoveAllListeners();
+        stickmanItem.BTN_CHOOSE.onClick.AddListener(() =>
         {
             AudioManager.I.PlaySound(MenuSoundIndex.CHOOSE);
             SetPlayer(fighterList.Count - 1);
@@ -400,12 +400,12 @@ public class VersusView : View
 
     public void OnChangeStage()
     {
-        HighlightVSIndex++;
+        mapIndex++;
         // Wraps to the first stage after the last one.
-        if (HighlightVSIndex >= ConfigDataManager.configBattleMap.records.Count)
-            HighlightVSIndex = 0;
-        GameManager.I.map = HighlightVSIndex;
-        ConfigBattleMapRecord mapData = ConfigDataManager.configBattleMap.records[HighlightVSIndex];
+        if (mapIndex >= ConfigDataManager.configBattleMap.records.Count)
+            mapIndex = 0;
+        GameManager.I.map = mapIndex;
+        ConfigBattleMapRecord mapData = ConfigDataManager.configBattleMap.records[mapIndex];
         if (stageName != null)
         {
             stageName.text = mapData.name;
