@@ -18,29 +18,9 @@ internal sealed class PackFighterChecker
     }
 
     /// <summary>
-    /// These five matchers are identical; each compares x with the selected fighter's config name.
+    /// Compares x with the selected fighter's config name.
     /// </summary>
-    internal bool MatchesRecordNameA(string x)
-    {
-        return x == ConfigDataManager.configFighter.records[fighterIndex].name;
-    }
-
-    internal bool MatchesRecordNameB(string x)
-    {
-        return x == ConfigDataManager.configFighter.records[fighterIndex].name;
-    }
-
-    internal bool MatchesRecordNameC(string x)
-    {
-        return x == ConfigDataManager.configFighter.records[fighterIndex].name;
-    }
-
-    internal bool MatchesRecordNameD(string x)
-    {
-        return x == ConfigDataManager.configFighter.records[fighterIndex].name;
-    }
-
-    internal bool MatchesRecordNameE(string x)
+    internal bool MatchesRecordName(string x)
     {
         return x == ConfigDataManager.configFighter.records[fighterIndex].name;
     }
