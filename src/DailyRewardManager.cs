@@ -10,7 +10,6 @@ public class DailyRewardManager : Singleton<DailyRewardManager>, ISaveData
     private DailyRewardSaveData _saveData;
     public DailyRewardConfig Config;
     public const int DailyRewardMultiplier = 1;
-    public bool IsRewardAvailable() { return true; }
     public object GetData() { return _saveData; }
     public enum DailyRewardType { Diamond, Gold, Xeno, Girl_Saiyan, BlackGoku3 }
 
@@ -59,8 +58,6 @@ public class DailyRewardManager : Singleton<DailyRewardManager>, ISaveData
         DataManager.I.SaveGameData();
         SaveGameManager.I.Save(true, true);
     }
-
-    public bool IsRewardPopupPending() { return _isPopupShowing; }
 
     public void RegisterSaveData()
     {
@@ -151,27 +148,6 @@ public class DailyRewardManager : Singleton<DailyRewardManager>, ISaveData
         return Config.Record[_saveData.ClaimedDay];
     }
 
-    public void ReloadConfig()
-    {
-        Config = UnityEngine.Resources.Load<DailyRewardConfig>("Config/DailyRewardConfig");
-        for (int i = 0; i < Config.Record.Count; i++) Config.Record[i].DayIndex = i;
-        CheckReward();
-    }
-
-    /// Returns true if player has never claimed any reward (first time)
-    public bool HasNeverClaimed()
-    {
-        return _saveData.ClaimedDay == 0;
-    }
-
-    public void CheckRewardLegacy()
-    {
-        if (_saveData.ClaimedDay >= Config.Record.Count) return;
-        if (System.DateTime.UtcNow.DayOfYear != _saveData.LastClaimDay && !_isPopupShowing) { _isPopupShowing = true; DialogManager.Show(DialogIndex.DailyRewardDialog); }
-    }
-
-    public void OpenRewardPopupLegacy() { if (!_isPopupShowing) { _isPopupShowing = true; DialogManager.Show(DialogIndex.DailyRewardDialog); } }
-
     public void SetData(string data)
     {
         if (string.IsNullOrEmpty(data)) _saveData = new DailyRewardSaveData();
@@ -180,7 +156,5 @@ public class DailyRewardManager : Singleton<DailyRewardManager>, ISaveData
         // reward until the next UTC day. OpenDailyRewardPopup bypasses that check.
         if (_saveData.LastClaimDay == -1) _saveData.LastClaimDay = System.DateTime.UtcNow.DayOfYear;
     }
-    public int GetClaimCount() { return _saveData.ClaimedDay; }
     public bool IsFirstTime() { return _saveData.ClaimedDay == 0; }
-    public DailyRewardConfigData GetCurrentRewardData() { return Config.Record[_saveData.ClaimedDay]; }
 }
