@@ -158,10 +158,6 @@ public class IAPShopView : View
 		}
 	}
 
-	public void OnBuyAdsClicked()
-	{
-	}
-
 	public void OnBuyZenie2()
 	{
 		BuyZeni0(41,65);
@@ -187,18 +183,5 @@ public class IAPShopView : View
 		dialogParams.msg = string.Format("Watch ads video to get 11 Zenie!!");
 
 		DialogManager.Show(DialogIndex.MessageWithOptionDialog, dialogParams);
-	}
-
-	public void OnBuyGamePack(int index)
-	{
-		SingletonMono<ShopManager>.I.BuyAGamePack(index);
-	}
-
-	public void OnBackToPrevious()
-	{
-		SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.BACK);
-		SingletonMono<GlobalGUI>.I.loadUIView.StartoadView(()=>{
-			ViewManager.SwitchPrevious(null, null);
-		});
 	}
 }
