@@ -35,7 +35,7 @@ public class IAPShopView : View
         Refresh();
     }
 
-	private void BuyZeni0(int diamond, int zeni)
+	private void BuyZeni(int diamond, int zeni)
 	{
 		// Nothing is spent on a shortfall; only the message is shown. For example, with 50
 		// diamonds OnBuyZeni0 leaves 10 and adds 100 Zeni, while with 30 nothing changes.
@@ -67,7 +67,7 @@ public class IAPShopView : View
 		Singleton<GameDataManager>.I.WatchAds("BUY_COIN");	
 
 		// Costs 0 diamonds, so the balance check always passes.
-		BuyZeni0(0,20);
+		BuyZeni(0,20);
 
 	}
 		
@@ -88,7 +88,7 @@ public class IAPShopView : View
 
 	public void OnBuyZeni0()
 	{
-		BuyZeni0(40,100);
+		BuyZeni(40,100);
 	}
 
 	public void OnWatchAdsBuyZenie()
@@ -120,7 +120,7 @@ public class IAPShopView : View
 
     public void OnBuyZenie1()
     {
-        BuyZeni0(200,600);
+        BuyZeni(200,600);
     }
 
 	public override void Refresh()
@@ -160,12 +160,12 @@ public class IAPShopView : View
 
 	public void OnBuyZenie2()
 	{
-		BuyZeni0(41,65);
+		BuyZeni(41,65);
 	}
 
 	public void OnBuyZenie3()
 	{
-		BuyZeni0(450,1001);
+		BuyZeni(450,1001);
 	}
 
 	public void ShowWatchAdsDialog11()
