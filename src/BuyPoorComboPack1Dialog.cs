@@ -33,12 +33,12 @@ public class BuyPoorComboPack1Dialog : BaseDialog
 	/// <summary>
 	/// Hours do not wrap at 24, so 90061 s formats as 25:01:01.
 	/// </summary>
-	private string FormatTime(int seconds)
+	private string FormatTime(int time)
 	{
-		int num = seconds % 60;
-		int num2 = seconds / 60 % 60;
-		int num3 = seconds / 3600;
-		return string.Format("{0:D2}:{1:D2}:{2:D2}", num3, num2, num);
+		int seconds = time % 60;
+		int minutes = time / 60 % 60;
+		int hours = time / 3600;
+		return string.Format("{0:D2}:{1:D2}:{2:D2}", hours, minutes, seconds);
 	}
 
 	public void OnOK()

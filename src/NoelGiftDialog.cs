@@ -64,12 +64,12 @@ public class NoelGiftDialog : BaseDialog
 		yield break;
 	}
 
-	private string FormatTime(int seconds)
+	private string FormatTime(int time)
 	{
-		int num = seconds % 60;
-		int num2 = seconds / 60 % 60;
-		int num3 = seconds / 3600;
-		return string.Format("{0:D2}:{1:D2}:{2:D2}", num3, num2, num);
+		int seconds = time % 60;
+		int minutes = time / 60 % 60;
+		int hours = time / 3600;
+		return string.Format("{0:D2}:{1:D2}:{2:D2}", hours, minutes, seconds);
 	}
 
 	public Button OKButton;
