@@ -20,8 +20,8 @@ public class NoelGiftDialog : BaseDialog
 	public override void Setup(DialogParams dialogParams)
 	{
 		// The cooldown is truncated to whole seconds, so 0.9 s remaining already counts as ready.
-		int num = (int)Singleton<NoelGiftManager>.I.GetRemainTime();
-		if (num > 0)
+		int remainTime = (int)Singleton<NoelGiftManager>.I.GetRemainTime();
+		if (remainTime > 0)
 		{
 			this.OKButton.gameObject.SetActive(true);
 			this.ClaimButton.gameObject.SetActive(false);
@@ -44,18 +44,18 @@ public class NoelGiftDialog : BaseDialog
 
 	private IEnumerator CooldownCountdown()
 	{
-		int i = 0;
+		int remainTime = 0;
 		for (;;)
 		{
 			// The wait comes before the first update, so during the first second the text keeps
 			// its previous content.
 			yield return new WaitForSeconds(1f);
-			i = (int)Singleton<NoelGiftManager>.I.GetRemainTime();
-			if (i <= 0)
+			remainTime = (int)Singleton<NoelGiftManager>.I.GetRemainTime();
+			if (remainTime <= 0)
 			{
 				break;
 			}
-			this.CooldownText.text = "Cooldown: " + this.FormatTime(i);
+			this.CooldownText.text = "Cooldown: " + this.FormatTime(remainTime);
 		}
 		// If the cooldown ends while the dialog is open, it switches to the claim state.
 		this.OKButton.gameObject.SetActive(false);
