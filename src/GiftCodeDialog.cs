@@ -16,18 +16,18 @@ public class GiftCodeDialog : BaseDialog
 
 	public void OnUse()
 	{
-		string text = this.GiftCodeField.text;
-		GiftCodeManager.eReturnCode eReturnCode = SingletonMono<GiftCodeManager>.I.SendGiftCode(text);
+		string code = this.GiftCodeField.text;
+		GiftCodeManager.eReturnCode returnCode = SingletonMono<GiftCodeManager>.I.SendGiftCode(code);
 		// The field is cleared whatever the result, so a rejected code has to be typed again.
 		this.GiftCodeField.text = string.Empty;
 		// Only a code other than None opens the error message, naming the enum value.
-		if (eReturnCode == GiftCodeManager.eReturnCode.None)
+		if (returnCode == GiftCodeManager.eReturnCode.None)
 		{
 			return;
 		}
 		DialogManager.Show(DialogIndex.MessageDialog, new MessageDialogParams
 		{
-			msg = string.Format("Giftcode error: {0}!!", eReturnCode.ToString())
+			msg = string.Format("Giftcode error: {0}!!", returnCode.ToString())
 		});
 	}
 
