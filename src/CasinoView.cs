@@ -168,9 +168,9 @@ public partial class CasinoView : View
     private string GetStringTimeCountDown(int _time)
     {
         // For example, 3725 seconds formats as 01:02:05.
-        int seconds = (int)(_time % 60);
-        int minutes = (int)(_time / 60) % 60;
-        int hours = (int)(_time / 3600);
+        int seconds = _time % 60;
+        int minutes = _time / 60 % 60;
+        int hours = _time / 3600;
         return string.Format("{0:D2}:{1:D2}:{2:D2}", hours, minutes, seconds);
     }
 
