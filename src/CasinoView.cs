@@ -312,7 +312,7 @@ public partial class CasinoView : View
         DOTween.To(() => RotateObject.transform.rotation, x => RotateObject.transform.rotation = x, new Vector3(r.x, r.y, rot), t)
             .SetEase(easeList[UnityEngine.Random.Range(0, easeList.Length)])
             .OnComplete(() => { StartCoroutine(CasinoReward(rewards[rewardId].type, rewards[rewardId].amount)); });
-        SingletonMono<DataManager>.I.UpdateDailyMission(4,1);
+        SingletonMono<DataManager>.I.UpdateDailyMission((int)DailyTaskType.VIDEO_ADS, 1);
     }
 
     public void GetCasinoReward(CasinoRewardType type, int amount)
