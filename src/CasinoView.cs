@@ -319,7 +319,7 @@ public partial class CasinoView : View
     {
         MessageDialogParams param = new MessageDialogParams();
         // Enum value 0 is treated as zeni here and in the prompt text in CasinoReward.
-        if (type == 0)
+        if (type == CasinoRewardType.ZENIE)
         {
             SingletonMono<DataManager>.I.AddZeni(amount);
             param.msg = string.Format("Congratulations! You get {0} Zeni from Lucky Spin!!", amount);
@@ -357,7 +357,7 @@ public partial class CasinoView : View
         {
             MessageWithOptionDialogParams dialogParam = new MessageWithOptionDialogParams();
             dialogParam.isWatchAds = true;
-            dialogParam.msg = string.Format("Watch ads to x2 your reward ({0} {1})!!", amount * 2, type == 0 ? "Zeni" : "Diamond");
+            dialogParam.msg = string.Format("Watch ads to x2 your reward ({0} {1})!!", amount * 2, type == CasinoRewardType.ZENIE ? "Zeni" : "Diamond");
             dialogParam.option = "Watch";
             dialogParam.defaultOption = "Claim";
             dialogParam.OnBackButton = delegate
