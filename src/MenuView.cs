@@ -309,7 +309,7 @@ public class MenuView : View
     {
         // The index is added to the DialogIndex value 28, so each button must pass the offset that
         // lands on its intended dialog.
-        DialogManager.Show((DialogIndex)(28 + index));
+        DialogManager.Show(DialogIndex.BuyFighterPack5Dialog + index);
     }
 
     public void OnFighterPack(int index)
@@ -322,7 +322,7 @@ public class MenuView : View
         }
         else
         {
-            DialogManager.Show((DialogIndex)(14 + index));
+            DialogManager.Show(DialogIndex.BuyFighterPack1Dialog + index);
         }
     }
 
