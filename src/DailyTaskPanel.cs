@@ -11,9 +11,9 @@ public class DailyTaskPanel : MonoBehaviour {
 	public Button BTN_DAILY_TASK_REFRESH;
 	RectTransform rectTransform;
 	bool defineValue = false;
-	float openHeight = -255;
-	float closeHeight = 230;
-	float closeX = -230;
+	float panelY = -255;
+	float closedX = 230;
+	float openX = -230;
 	float duration = 0.3f;
 
 	/// <summary>
@@ -75,7 +75,7 @@ public class DailyTaskPanel : MonoBehaviour {
 	public bool CheckDailyTask() {
 		// Starts closed: x 230 is where Close slides to.
 		rectTransform = GetComponent<RectTransform>();
-		rectTransform.anchoredPosition = new Vector2(closeHeight, openHeight);
+		rectTransform.anchoredPosition = new Vector2(closedX, panelY);
 		// Listeners and descriptions are set only once per panel.
 		if (!defineValue) {
 			InitComponent ();
@@ -102,11 +102,11 @@ public class DailyTaskPanel : MonoBehaviour {
 
 	public void Open() {
 		// Both tweens move x only over 0.3 seconds; y stays at -255.
-		rectTransform.DOAnchorPosX(closeX, duration);
+		rectTransform.DOAnchorPosX(openX, duration);
 	}
 
 	public void Close() {
-		rectTransform.DOAnchorPosX(closeHeight, duration);
+		rectTransform.DOAnchorPosX(closedX, duration);
 	}
 
 	void OnClaim(int taskIndex) {
