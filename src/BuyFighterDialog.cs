@@ -140,9 +140,9 @@ public class BuyFighterDialog : BaseDialog
         }
         else
         {
-            MessageDialogParams dialogParams1 = new MessageDialogParams();
-            dialogParams1.msg = "Ads not available! Please come back later!";
-            DialogManager.Show(DialogIndex.MessageDialog, dialogParams1);
+            MessageDialogParams dialogParams = new MessageDialogParams();
+            dialogParams.msg = "Ads not available! Please come back later!";
+            DialogManager.Show(DialogIndex.MessageDialog, dialogParams);
         }
     }
 
