@@ -168,9 +168,9 @@ public partial class CasinoView : View
     private string GetStringTimeCountDown(int _time)
     {
         // For example, 3725 seconds formats as 01:02:05.
-        int seconds = (int)(_time % 60);
-        int minutes = (int)(_time / 60) % 60;
-        int hours = (int)(_time / 3600);
+        int seconds = _time % 60;
+        int minutes = _time / 60 % 60;
+        int hours = _time / 3600;
         return string.Format("{0:D2}:{1:D2}:{2:D2}", hours, minutes, seconds);
     }
 
@@ -312,14 +312,14 @@ public partial class CasinoView : View
         DOTween.To(() => RotateObject.transform.rotation, x => RotateObject.transform.rotation = x, new Vector3(r.x, r.y, rot), t)
             .SetEase(easeList[UnityEngine.Random.Range(0, easeList.Length)])
             .OnComplete(() => { StartCoroutine(CasinoReward(rewards[rewardId].type, rewards[rewardId].amount)); });
-        SingletonMono<DataManager>.I.UpdateDailyMission(4,1);
+        SingletonMono<DataManager>.I.UpdateDailyMission((int)DailyTaskType.VIDEO_ADS, 1);
     }
 
     public void GetCasinoReward(CasinoRewardType type, int amount)
     {
         MessageDialogParams param = new MessageDialogParams();
         // Enum value 0 is treated as zeni here and in the prompt text in CasinoReward.
-        if (type == 0)
+        if (type == CasinoRewardType.ZENIE)
         {
             SingletonMono<DataManager>.I.AddZeni(amount);
             param.msg = string.Format("Congratulations! You get {0} Zeni from Lucky Spin!!", amount);
@@ -357,7 +357,7 @@ public partial class CasinoView : View
         {
             MessageWithOptionDialogParams dialogParam = new MessageWithOptionDialogParams();
             dialogParam.isWatchAds = true;
-            dialogParam.msg = string.Format("Watch ads to x2 your reward ({0} {1})!!", amount * 2, type == 0 ? "Zeni" : "Diamond");
+            dialogParam.msg = string.Format("Watch ads to x2 your reward ({0} {1})!!", amount * 2, type == CasinoRewardType.ZENIE ? "Zeni" : "Diamond");
             dialogParam.option = "Watch";
             dialogParam.defaultOption = "Claim";
             dialogParam.OnBackButton = delegate
