@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class IdleState2 : ActionState
+public class IdleState : ActionState
 {
 	private PlayerControl _parent;
 

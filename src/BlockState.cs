@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class BlockState2 : ActionState
+public class BlockState : ActionState
 {
 	private PlayerControl _parent;
 

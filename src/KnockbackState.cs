@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class KnockbackState2 : ActionState
+public class KnockbackState : ActionState
 {
 	private PlayerControl _parent;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class MoveState2 : ActionState
+public class MoveState : ActionState
 {
 	private PlayerControl _parent;
 

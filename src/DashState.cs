@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class DashState2 : ActionState
+public class DashState : ActionState
 {
 	private PlayerControl _parent;
 

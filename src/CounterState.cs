@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class CounterState3 : ActionState
+public class CounterState : ActionState
 {
 	private PlayerControl _parent;
 
