@@ -34,7 +34,7 @@ public class BaseCharacter : MonoBehaviour
     [HideInInspector]
     public bool canCounterAtk;
 
-    protected bool deadState2;
+    protected bool _isDead;
     public BasicState currentState;
 
     protected bool inTraining;
@@ -72,7 +72,7 @@ public class BaseCharacter : MonoBehaviour
     {
         get
         {
-            return deadState2;
+            return _isDead;
         }
     }
 
@@ -143,7 +143,7 @@ public class BaseCharacter : MonoBehaviour
         HP = (int)(hp * maxHP);
         // Runs after the HP assignment, so it overrides a dead flag set by OnDead inside the
         // setter.
-        deadState2 = false;
+        _isDead = false;
     }
 
     protected float superKiThreshold;
@@ -179,7 +179,7 @@ public class BaseCharacter : MonoBehaviour
 
     public virtual void OnDead()
     {
-        deadState2 = true;
+        _isDead = true;
         hub.SetHp(0);
     }
     

@@ -209,7 +209,7 @@ public class NpcControl : BaseCharacter
 	}
 	public override void OnDead()
 	{
-		if (this.deadState2)
+		if (this._isDead)
 		{
 			return;
 		}
@@ -516,7 +516,7 @@ public class NpcControl : BaseCharacter
 
     public void ChangeState(BasicState nextState)
 	{
-		if (this.deadState2)
+		if (this._isDead)
 		{
 			// After death no further state change happens.
 			return;

@@ -124,7 +124,7 @@ public class PlayerControl : BaseCharacter
     }
     public override void OnDead()
     {
-        if (deadState2)
+        if (_isDead)
         {
             return;
         }
@@ -137,9 +137,9 @@ public class PlayerControl : BaseCharacter
     #region ========================PLAYER STATE===================
     public void ChangeState(BasicState nextState)
     {
-        // Once deadState2 is set, no transition happens, and the current state is not exited
+        // Once _isDead is set, no transition happens, and the current state is not exited
         // either.
-        if (deadState2) return;
+        if (_isDead) return;
         currentState.ExitState();
         currentState = nextState;
         // The opponent is alerted only after the new state has entered, so it sees the new ID.
