@@ -220,16 +220,6 @@ public class BaseCharacter : MonoBehaviour
     {
     }
 
-    public StateID CurrentStateId()
-    {
-        return currentState.ID;
-    }
-
-    public void ApplyHitDataIndex(HitDataIndexName index)
-    {
-        currentHitIndex = index;
-    }
-
     /// <summary>
     /// Linear search of the current power level's list. Returns the first entry with a matching
     /// index, or null if there is none.
@@ -257,55 +247,5 @@ public class BaseCharacter : MonoBehaviour
     public virtual void AlertUltimateMove()
     {
 
-    }
-
-    public CharacterInfo GetPreviousPowerInfo()
-    {
-        return previousPowerData;
-    }
-
-    public void SetHPValue(int value)
-    {
-        HP = value;
-    }
-
-    public bool HasPowerAura()
-    {
-        return showPowerAura;
-    }
-
-    public bool CheckDead()
-    {
-        return isDead;
-    }
-
-    public bool CheckTraining()
-    {
-        return isTraining;
-    }
-
-    public int GetHPValue()
-    {
-        return HP;
-    }
-
-    public bool CheckMaxPowerLevel()
-    {
-        return isMaxPowerLevel;
-    }
-
-    public float GetKiValue()
-    {
-        return KI;
-    }
-
-    public void SetKiValue(float value)
-    {
-        KI = value;
-    }
-
-    public HitData FindHitData(HitDataIndexName index)
-    {
-        return GetHitData(index);
     }
 }
