@@ -47,8 +47,4 @@ public class BaseSkill : MonoBehaviour
        
     }
 
-    public BaseCharacter GetSkillOwner() {
-        return owner;
-    }
-
 }

@@ -189,31 +189,6 @@ public class FighterMoveController2D : MonoBehaviour
         }
     }
 
-    public bool CheckBelow()
-    {
-        return isGrounded;
-    }
-
-    public bool CheckBecameGrounded()
-    {
-        return becameGroundedThisFrame;
-    }
-
-    public bool CheckWasGroundedLastFrame()
-    {
-        return wasGroundedLastFrame;
-    }
-
-    public bool CheckHitWall()
-    {
-        return hitWall;
-    }
-
-    public bool CheckHitSky()
-    {
-        return hitSky;
-    }
-
     public bool isGrounded
     {
         get
@@ -240,11 +215,6 @@ public class FighterMoveController2D : MonoBehaviour
         public bool becameGroundedThisFrame;
         public bool wasGroundedLastFrame;
 
-        public bool HasAnyContact()
-        {
-            return hasCollision();
-        }
-
         public bool hasCollision()
         {
             return below || right || left || above;
@@ -254,11 +224,6 @@ public class FighterMoveController2D : MonoBehaviour
         {
             // wasGroundedLastFrame is left untouched, so it survives the per-frame reset.
             right = left = above = below = becameGroundedThisFrame = false;
-        }
-
-        public void ClearFlags()
-        {
-            reset();
         }
     }
 }
