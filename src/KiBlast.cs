@@ -80,7 +80,7 @@ public class KiBlast : BaseSkill
 		if (_hit) {
 			foundTarget = true;
 			if (_hit.collider.CompareTag ("KI_BLAST")) {
-				BaseSkill _kb = (BaseSkill)_hit.collider.GetComponent <BaseSkill> ();					
+				BaseSkill _kb = _hit.collider.GetComponent <BaseSkill> ();					
 				if (_kb != null && owner != _kb.GetOwner ()) {
 					// A super projectile can't be cancelled by a normal one; if this one cancels
 					// the other, both are removed.

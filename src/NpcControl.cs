@@ -26,11 +26,11 @@ public class NpcControl : BaseCharacter
 		this.LoadAnimator(this.currentPowerData.animatorController);
 		this.superKiThreshold = this.currentPowerData.maxKI;
 		// The fighter starts with half of the level's max KI, so maxKI 100 gives KI 50.
-		this.KI = (float)this.superKiThreshold / 2f;
+		this.KI = this.superKiThreshold / 2f;
 		this.maxHP = this.currentPowerData.maxHP;
 		if (SingletonMono<DataManager>.I.saveData.gameDifficult == GameDifficult.HELL)
 		{
-			this.maxHP = (int)((float)this.maxHP * 1.2f);
+			this.maxHP = (int)(this.maxHP * 1.2f);
 		}
 		if (SingletonMono<GameManager>.I.IsTutorialMatch)
 		{
@@ -341,7 +341,7 @@ public class NpcControl : BaseCharacter
 			this.maxHP = this.currentPowerData.maxHP;
 			if (SingletonMono<DataManager>.I.saveData.gameDifficult == GameDifficult.HELL)
 			{
-				this.maxHP = (int)((float)this.maxHP * 1.2f);
+				this.maxHP = (int)(this.maxHP * 1.2f);
 			}
 			if (SingletonMono<GameManager>.I.IsTutorialMatch)
 			{
@@ -478,7 +478,7 @@ public class NpcControl : BaseCharacter
 	{
 		// Damage is raised by 30% under BoostPower and rounded, so 10 becomes 13 and 15 becomes
 		// 20.
-		this.HP -= Mathf.RoundToInt((float)dameVal * ((!SingletonMono<GameManager>.I.BoostPower)?1f:1.3f));
+		this.HP -= Mathf.RoundToInt(dameVal * ((!SingletonMono<GameManager>.I.BoostPower)?1f:1.3f));
 	}
     private void LoadAnimator(string path)
 	{

@@ -473,10 +473,10 @@ public class PlayerControl : BaseCharacter
             }
             this.superKiThreshold = this.currentPowerData.maxKI;
             int previousMaxHP = this.maxHP;
-            this.maxHP = (int)((float)this.currentPowerData.maxHP * (SingletonMono<GameManager>.I.BoostHp ? 1.5f : 1f));
+            this.maxHP = (int)(this.currentPowerData.maxHP * (SingletonMono<GameManager>.I.BoostHp ? 1.5f : 1f));
             if (SingletonMono<DataManager>.I.saveData.gameDifficult == GameDifficult.EASY)
             {
-                this.maxHP = (int)((float)this.maxHP * 1.2f);
+                this.maxHP = (int)(this.maxHP * 1.2f);
             }
             // HP rises by the gap between the new and previous max HP, both with the BoostHp and
             // EASY factors, so damage taken so far carries over. For example, max HP going from 1000
@@ -513,12 +513,12 @@ public class PlayerControl : BaseCharacter
         this.ChangeSkin(this.currentPowerData.animatorController);
         this.superKiThreshold = this.currentPowerData.maxKI;
         // For example, a threshold of 100 starts KI at 100 with BoostKi and at 50 without.
-        this.KI = (SingletonMono<GameManager>.I.BoostKi ? ((float)this.superKiThreshold / 1f) : ((float)this.superKiThreshold / 2f));
+        this.KI = (SingletonMono<GameManager>.I.BoostKi ? (this.superKiThreshold / 1f) : (this.superKiThreshold / 2f));
         // For example, 1000 becomes 1500 with BoostHp, and then 1800 on EASY.
-        this.maxHP = (int)((float)this.currentPowerData.maxHP * (SingletonMono<GameManager>.I.BoostHp ? 1.5f : 1f));
+        this.maxHP = (int)(this.currentPowerData.maxHP * (SingletonMono<GameManager>.I.BoostHp ? 1.5f : 1f));
         if (SingletonMono<DataManager>.I.saveData.gameDifficult == GameDifficult.EASY)
         {
-            this.maxHP = (int)((float)this.maxHP * 1.2f);
+            this.maxHP = (int)(this.maxHP * 1.2f);
         }
         this.HP = this.maxHP;
         if (SingletonMono<GameManager>.I.gameMode == GameMode.SURVIVAL && SingletonMono<GameManager>.I.currentHP > 0)

@@ -38,7 +38,7 @@ public class Player_BossRadit_UltimateMoveS2 : IFightState
 		// Example: endTime 2, timeCreate 0.5 and numProjectile 4 give 1.5 / 3 = 0.5. A
 		// numProjectile of 1 divides by zero, which in float gives infinity or NaN rather than
 		// throwing.
-		mDeltaTime = (stateData.endTime - stateData.projectile.timeCreate) / (float)(stateData.numProjectile - 1);
+		mDeltaTime = (stateData.endTime - stateData.projectile.timeCreate) / (stateData.numProjectile - 1);
 		// The charge aura is optional, and a null prefab skips it.
 		if (stateData.chargeAuraPrefab.prefab != null)
 		{
