@@ -46,12 +46,12 @@ public class AIControl : MonoBehaviour
         }
         // One roll is split into bands: with atk_combo_rate 40 and atk_strong_rate 30, rolls 0-39
         // combo, 40-69 strong attack, and 70-99 (30%) counter.
-        int num = Random.Range(0, 10000) % 100;
-        if (num < this.myLevel.atk_combo_rate)
+        int roll = Random.Range(0, 10000) % 100;
+        if (roll < this.myLevel.atk_combo_rate)
         {
             return TaskIndex.WantToAtk;
         }
-        if (num < this.myLevel.atk_combo_rate + this.myLevel.atk_strong_rate)
+        if (roll < this.myLevel.atk_combo_rate + this.myLevel.atk_strong_rate)
         {
             return TaskIndex.WantToStrongAtk;
         }
@@ -119,8 +119,8 @@ public class AIControl : MonoBehaviour
                 return;
             }
         }
-        float num = this.TargetDistance();
-        if (this.alertAtkCompleted && num < this.myLevel.defend_move_range && this.WillActive(this.myLevel.counter_atk_rate))
+        float distance = this.TargetDistance();
+        if (this.alertAtkCompleted && distance < this.myLevel.defend_move_range && this.WillActive(this.myLevel.counter_atk_rate))
         {
             this.rootControl.blockState.SetBlockTime(1f);
             this.ChangeToState(this.rootControl.blockState);
@@ -129,14 +129,14 @@ public class AIControl : MonoBehaviour
         // The else branch runs only when the super-move alert is set, the target is inside
         // defend_move_range and the counter_strong_atk_rate roll succeeds; otherwise the counter
         // and melee checks below are tried, as in MoveStateThinking.
-        if (!this.alertULTMove || num >= this.myLevel.defend_move_range || !this.WillActive(this.myLevel.counter_strong_atk_rate))
+        if (!this.alertULTMove || distance >= this.myLevel.defend_move_range || !this.WillActive(this.myLevel.counter_strong_atk_rate))
         {
-            if (this.alertCounterAtk && num < this.myLevel.defend_move_range && this.WillActive(this.myLevel.counter_counter_rate))
+            if (this.alertCounterAtk && distance < this.myLevel.defend_move_range && this.WillActive(this.myLevel.counter_counter_rate))
             {
                 this.CurrentAction(TaskIndex.WantToStrongAtk);
                 return;
             }
-            if (num < this.myLevel.defend_move_range && this.WillActive(this.myLevel.melee_rate))
+            if (distance < this.myLevel.defend_move_range && this.WillActive(this.myLevel.melee_rate))
             {
                 this.CurrentAction(this.ChooseMeleeTask());
                 return;
@@ -243,23 +243,23 @@ public class AIControl : MonoBehaviour
 				return;
 			}
 		}
-		float num = this.TargetDistance ();
-		if (this.alertAtkCompleted && num < this.myLevel.defend_move_range && this.WillActive (this.myLevel.counter_atk_rate)) {
+		float distance = this.TargetDistance ();
+		if (this.alertAtkCompleted && distance < this.myLevel.defend_move_range && this.WillActive (this.myLevel.counter_atk_rate)) {
 			this.rootControl.blockState.SetBlockTime (1f);
 			this.ChangeToState (this.rootControl.blockState);
 			return;
 		}
-		if (this.alertULTMove && num < this.myLevel.defend_move_range && this.WillActive (this.myLevel.counter_strong_atk_rate)) {
+		if (this.alertULTMove && distance < this.myLevel.defend_move_range && this.WillActive (this.myLevel.counter_strong_atk_rate)) {
 			this.CurrentAction (TaskIndex.WantToAtk);
 			return;
 		}
-		if (this.alertCounterAtk && num < this.myLevel.defend_move_range && this.WillActive (this.myLevel.counter_counter_rate)) {
+		if (this.alertCounterAtk && distance < this.myLevel.defend_move_range && this.WillActive (this.myLevel.counter_counter_rate)) {
 			this.CurrentAction (TaskIndex.WantToStrongAtk);
 			return;
 		}
 		// Inside melee range movement stops; any task other than WantToAtk or WantToCounter ends
 		// here.
-		if (num < this.myLevel.melee_range) {
+		if (distance < this.myLevel.melee_range) {
 			this.rootControl.moveState.moveDirection = Vector2.zero;
 			if (this.currentTask == TaskIndex.WantToAtk) {
 				this.ChangeToState (this.rootControl.atkComboState [0]);
@@ -268,7 +268,7 @@ public class AIControl : MonoBehaviour
 			} else {
 				this.EndCurrentTask ();
 			}
-		} else if (num < this.myLevel.strong_atk_range) {
+		} else if (distance < this.myLevel.strong_atk_range) {
 			if (this.currentTask == TaskIndex.WantToStrongAtk) {
 				this.rootControl.moveState.moveDirection = Vector2.zero;
 				this.ChangeToState (this.rootControl.superMoveState);
@@ -424,26 +424,26 @@ public class AIControl : MonoBehaviour
 				this.ChooseNewTask ();
 				return;
 			}
-			float num = this.TargetDistance ();
+			float distance = this.TargetDistance ();
 			// Transforming and charging both go through the charge-energy state.
 			if (this.currentTask == TaskIndex.WantToTransform || this.currentTask == TaskIndex.WantToChargeEnergy) {
 				this.ChangeToState (this.rootControl.chargeEnergyState);
 			} else if (this.currentTask == TaskIndex.WantToAtk) {
-				if (num < this.myLevel.melee_range) {
+				if (distance < this.myLevel.melee_range) {
 					this.actionCoroutine = this.DelayChangeState (this.rootControl.atkComboState [0], this.myLevel.action_delay);
 					base.StartCoroutine (this.actionCoroutine);
 				} else {
 					this.ChangeToState (this.rootControl.moveState);
 				}
 			} else if (this.currentTask == TaskIndex.WantToStrongAtk) {
-				if (num < this.myLevel.strong_atk_range) {
+				if (distance < this.myLevel.strong_atk_range) {
 					this.actionCoroutine = this.DelayChangeState (this.rootControl.superMoveState, this.myLevel.action_delay);
 					base.StartCoroutine (this.actionCoroutine);
 				} else {
 					this.ChangeToState (this.rootControl.moveState);
 				}
 			} else if (this.currentTask == TaskIndex.WantToCounter) {
-				if (num < this.myLevel.melee_range) {
+				if (distance < this.myLevel.melee_range) {
 					this.actionCoroutine = this.DelayChangeState (this.rootControl.counterState, this.myLevel.action_delay);
 					base.StartCoroutine (this.actionCoroutine);
 				} else {
@@ -472,8 +472,8 @@ public class AIControl : MonoBehaviour
 		bool result = false;
 		// Since 10000 is a multiple of 100, this gives an even 0..99 roll, so rate is a percent
 		// chance: 0 never fires, 100 or more always fires, 30 fires about 30% of the time.
-		int num = Random.Range (0, 10000) % 100;
-		if (num < rate)
+		int roll = Random.Range (0, 10000) % 100;
+		if (roll < rate)
 		{
 			result = true;
 		}

@@ -226,12 +226,12 @@ public class BaseCharacter : MonoBehaviour
     /// </summary>
     public HitData GetHitData(HitDataIndexName index)
     {
-        int unit = currentPowerData.hitDataList.Length;
-        for (int zz = 0; zz < unit; zz++)
+        int count = currentPowerData.hitDataList.Length;
+        for (int i = 0; i < count; i++)
         {
-            if (currentPowerData.hitDataList[zz].index == index)
+            if (currentPowerData.hitDataList[i].index == index)
             {
-                return currentPowerData.hitDataList[zz];
+                return currentPowerData.hitDataList[i];
             }
         }
 

@@ -58,21 +58,21 @@ public class CameraFxHandle : SingletonMono<CameraFxHandle>
 
 	void UpdateCamera()
 	{
-		Vector3 item = p1.position;
+		Vector3 p1Pos = p1.position;
 		Vector3 p2Pos = p2.position;
 
 		// P1 wins if both flags are set. Focusing zeroes both deltas, so the size stays 130.
 		if (isShowP1)
 		{
-			p2Pos = item;
+			p2Pos = p1Pos;
 		}
 		else if (isShowP2)
 		{
-			item = p2Pos;
+			p1Pos = p2Pos;
 		}
 
-		float deltaY = Mathf.Abs(item.y - p2Pos.y);
-		float deltaX = Mathf.Abs(item.x - p2Pos.x);
+		float deltaY = Mathf.Abs(p1Pos.y - p2Pos.y);
+		float deltaX = Mathf.Abs(p1Pos.x - p2Pos.x);
 		if (deltaY > aspectRatio || deltaX > maxDistanceX)
 		{
 			targetSize = 175;
@@ -84,30 +84,30 @@ public class CameraFxHandle : SingletonMono<CameraFxHandle>
 
 		float cameraHeight = mainCamera.orthographicSize * 2f;
 		float cameraWidth = cameraHeight * Screen.width / Screen.height;
-		Vector3 _TargetPos = (item + p2Pos) / 2f;
+		Vector3 _TargetPos = (p1Pos + p2Pos) / 2f;
 
 		// If p2 is off-view, the camera keeps p1 5 units inside the edge on p1's side.
 		if (Mathf.Abs(p2Pos.x - trans.position.x) > cameraWidth / 2f)
 		{
-			if (item.x > p2Pos.x)
+			if (p1Pos.x > p2Pos.x)
 			{
-				_TargetPos.x = item.x - cameraWidth / 2 +5;
+				_TargetPos.x = p1Pos.x - cameraWidth / 2 +5;
 			}
 			else
 			{
-				_TargetPos.x = item.x + cameraWidth / 2-5;
+				_TargetPos.x = p1Pos.x + cameraWidth / 2-5;
 			}
 		}
 
 		if (Mathf.Abs(p2Pos.y - trans.position.y) > cameraHeight / 2f)
 		{
-			if (item.y > p2Pos.y)
+			if (p1Pos.y > p2Pos.y)
 			{
-				_TargetPos.y = item.y - cameraHeight / 2 + 20;
+				_TargetPos.y = p1Pos.y - cameraHeight / 2 + 20;
 			}
 			else
 			{
-				_TargetPos.y = item.y + cameraHeight / 2 - 20;
+				_TargetPos.y = p1Pos.y + cameraHeight / 2 - 20;
 			}
 		}
 		

@@ -67,19 +67,19 @@ public class NpcControl : BaseCharacter
 	}
 	public void UpdateFacingEnemy()
 	{
-		Vector3 a2;
+		Vector3 directionToMove;
 		if (this._oppenent._trans.position.x > this._trans.position.x)
 		{
 			this.isFacingRight = true;
 			this.CachedTransform.localScale = new Vector3(1f, 1f, 1f);
 			if (this.moveHandler.isGrounded)
 			{
-				a2 = Vector3.right;
+				directionToMove = Vector3.right;
 			}
 			else
 			{
-				a2 = this._oppenent._trans.position - this._trans.position;
-				a2.Normalize();
+				directionToMove = this._oppenent._trans.position - this._trans.position;
+				directionToMove.Normalize();
 			}
 		}
 		else
@@ -88,18 +88,18 @@ public class NpcControl : BaseCharacter
 			this.CachedTransform.localScale = new Vector3(-1f, 1f, 1f);
 			if (this.moveHandler.isGrounded)
 			{
-				a2 = Vector3.right;
+				directionToMove = Vector3.right;
 			}
 			else
 			{
-				a2 = this._trans.position - this._oppenent._trans.position;
-				a2.Normalize();
+				directionToMove = this._trans.position - this._oppenent._trans.position;
+				directionToMove.Normalize();
 			}
 		}
 		// On the ground the flip comes only from localScale. In the air the body tilts toward the
 		// opponent. The vector is reversed when facing left because the negative x scale already
 		// mirrors it.
-		this.CachedTransform.right = a2;
+		this.CachedTransform.right = directionToMove;
 	}
     private void InitState()
     {
@@ -149,11 +149,11 @@ public class NpcControl : BaseCharacter
 		base.gameObject.name = "NPC_" + this.currentPowerData.fighterName;
 		this._trans = base.transform;
 		this.CachedTransform = this._trans.Find("BODY");
-		GameObject gameObject = new GameObject();
-		gameObject.transform.SetParent(this.CachedTransform);
-		gameObject.transform.localPosition = Vector3.zero;
-		gameObject.transform.localScale = Vector3.one;
-		this.SpawnTransform = gameObject.transform;
+		GameObject newGO = new GameObject();
+		newGO.transform.SetParent(this.CachedTransform);
+		newGO.transform.localPosition = Vector3.zero;
+		newGO.transform.localScale = Vector3.one;
+		this.SpawnTransform = newGO.transform;
 		this.effectSpam = base.GetComponent<FighterEffectSpam>();
 		this.effectSpam.Init();
 		if (this.currentPowerData.fighterName == "Ultra Instinct Goku" || this.currentPowerData.fighterName == "Ultra Instinct Vegeta")
@@ -405,12 +405,12 @@ public class NpcControl : BaseCharacter
 		// taken here.
 		if (this.canCounterAtk && this.currentState.ID == StateID.CounterStateID && hitData.canCounter)
 		{
-			HitData hitData2 = this.GetHitData(HitDataIndexName.COUNTER);
-			this._oppenent.OnGetHit(hitData2, Vector3.zero);
+			HitData counterHit = this.GetHitData(HitDataIndexName.COUNTER);
+			this._oppenent.OnGetHit(counterHit, Vector3.zero);
 			this.currentState.ReloadState(null);
-			if (hitData2.hitFx != null)
+			if (counterHit.hitFx != null)
 			{
-				Transform transform = this.effectSpam.SpawnPrefab(hitData2.hitFx);
+				Transform transform = this.effectSpam.SpawnPrefab(counterHit.hitFx);
 				transform.position = position + this.GetOpDirection();
 			}
 		}
@@ -436,8 +436,8 @@ public class NpcControl : BaseCharacter
 		}
 		if (this.canCounterAtk && this.currentState.ID == StateID.CounterStateID && hitData.canCounter)
 		{
-			HitData hitData2 = this.GetHitData(HitDataIndexName.COUNTER);
-			this._oppenent.OnGetHit(hitData2, Vector3.zero);
+			HitData counterHit = this.GetHitData(HitDataIndexName.COUNTER);
+			this._oppenent.OnGetHit(counterHit, Vector3.zero);
 			this.currentState.ReloadState(null);
 			return;
 		}
@@ -490,19 +490,19 @@ public class NpcControl : BaseCharacter
 	}
 	public void ForceFacingEnemy()
 	{
-		Vector3 a;
+		Vector3 directionToMove;
 		if (this._oppenent._trans.position.x > this._trans.position.x)
 		{
 			this.CachedTransform.localScale = new Vector3(1f, 1f, 1f);
-			a = this._oppenent._trans.position - this._trans.position;
+			directionToMove = this._oppenent._trans.position - this._trans.position;
 		}
 		else
 		{
 			this.CachedTransform.localScale = new Vector3(-1f, 1f, 1f);
-			a = this._trans.position - this._oppenent._trans.position;
+			directionToMove = this._trans.position - this._oppenent._trans.position;
 		}
-		a.Normalize();
-		this.CachedTransform.right = a;
+		directionToMove.Normalize();
+		this.CachedTransform.right = directionToMove;
 	}
     public void StopFacingEnemy()
 	{

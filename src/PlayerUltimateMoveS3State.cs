@@ -71,7 +71,7 @@ public class PlayerUltimateMoveS3State : PlayerUltimateMoveState
             // The shared hit counter is cleared before the burst, and again on exit, so each burst
             // counts its own hits.
             _parent.S3UltimateHitCounter = 0;
-            for (int iii = 0; iii < stateData.numProjectile; iii++)
+            for (int i = 0; i < stateData.numProjectile; i++)
             {
                 var skill = _parent.effectSpam.SpawnPrefab(stateData.projectile.prefab);
                 // Rotates about the z axis starting from the opponent direction. Six projectiles
