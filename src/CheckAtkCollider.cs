@@ -6,7 +6,7 @@ public class CheckAtkCollider : MonoBehaviour
 	private BoxCollider2D checkCollider;
 	private Transform trans;
 
-	private bool addSound;
+	private bool hasHit;
 
 	public LayerMask opMask = 0;
 
@@ -21,7 +21,7 @@ public class CheckAtkCollider : MonoBehaviour
 	{
         // Re-arms the check each time the object is enabled, so each activation reports at most
         // one hit.
-        addSound = false;
+        hasHit = false;
 	}
 
 	private void Update()
@@ -31,7 +31,7 @@ public class CheckAtkCollider : MonoBehaviour
 
 	void CheckCollider()
 	{
-		if (!addSound) 
+		if (!hasHit) 
 		{
 			Vector2 pos = trans.position;
 			Vector2 size = checkCollider.size;
@@ -41,7 +41,7 @@ public class CheckAtkCollider : MonoBehaviour
 			if (hit != null && hit.collider != null)
 			{
 				atker.hitOpponent(hit.point);			
-				addSound = true;
+				hasHit = true;
 				// Disabling stops Update until the object is enabled again.
 				this.gameObject.SetActive (false);
 			}

@@ -168,7 +168,7 @@ public class FighterEffectSpam : MonoBehaviour
 	/// <summary>
 	/// Adds the offset in world space, so body rotation and scale are ignored.
 	/// </summary>
-	public Vector3 CalculatorSpawnPosition2 (Vector3 offset)
+	public Vector3 CalculatorWorldSpawnPosition (Vector3 offset)
 	{
 		return bodyRoot.position + (offset * 1f);
 	}

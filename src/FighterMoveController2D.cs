@@ -121,7 +121,7 @@ public class FighterMoveController2D : MonoBehaviour
             _reCheckHorizontalMove(ref deltaMovement);
 
         if (deltaMovement.y != 0)
-            swapCheckGroundMovement(ref deltaMovement);
+            _reCheckVerticalMove(ref deltaMovement);
 
         _trans.Translate(deltaMovement, Space.World);
 
@@ -137,7 +137,7 @@ public class FighterMoveController2D : MonoBehaviour
             _reCheckHorizontalMove(ref deltaMovement);
 
         if (deltaMovement.y != 0)
-            swapCheckGroundMovement(ref deltaMovement);
+            _reCheckVerticalMove(ref deltaMovement);
 
         // Runs after the map clamps, so the enemy check scales the already clamped delta.
         if (deltaMovement.x != 0 || deltaMovement.y != 0)
@@ -165,7 +165,7 @@ public class FighterMoveController2D : MonoBehaviour
             collisionState.right = true;
     }
     public bool hitSky { get { return collisionState.above; } }
-    void swapCheckGroundMovement(ref Vector2 _deltaMovement)
+    void _reCheckVerticalMove(ref Vector2 _deltaMovement)
     {
         Vector2 shallColide = _colider.size * 0.5f;
         bool gotoSky = _deltaMovement.y > 0;

@@ -14,9 +14,9 @@ public class FingerBeam : BaseSkill
 	public Transform midPoint;
 	public Transform endPoint;
 
-	float minWidth;
-	float maxWidth;
-	float totalWidth;
+	float midWidth;
+	float startWidth;
+	float endWidth;
 	float scaleX = 1;
 	
 	Material _offsetMaterial;
@@ -46,9 +46,9 @@ public class FingerBeam : BaseSkill
 			Sprite startSprite = startPoint.GetComponent<SpriteRenderer> ().sprite;
 			Sprite midSprite = midPoint.GetComponent<SpriteRenderer> ().sprite;
 			Sprite endSprite = endPoint.GetComponent<SpriteRenderer> ().sprite;
-			maxWidth = startSprite.rect.size.x / startSprite.pixelsPerUnit;
-			minWidth = midSprite.rect.size.x / midSprite.pixelsPerUnit;
-			totalWidth = endSprite.rect.size.x / endSprite.pixelsPerUnit; 
+			startWidth = startSprite.rect.size.x / startSprite.pixelsPerUnit;
+			midWidth = midSprite.rect.size.x / midSprite.pixelsPerUnit;
+			endWidth = endSprite.rect.size.x / endSprite.pixelsPerUnit; 
 			_collider = GetComponent<BoxCollider2D>();
 		} else {
 			_hited.Clear();
@@ -61,7 +61,7 @@ public class FingerBeam : BaseSkill
 		// A negative x scale means the caster faces left, so the beam extends along -right.
 		scaleX = transform.localScale.x > 0f ? 1 : -1;
 
-		maxLenght = maxWidth + minWidth + totalWidth;
+		maxLenght = startWidth + midWidth + endWidth;
 
 		Vector3 dir = startPoint.right * scaleX;
 		endPoint.position = startPoint.position + dir * maxLenght;
@@ -105,7 +105,7 @@ public class FingerBeam : BaseSkill
 		Vector3 newScale = midPoint.localScale;
 		// Middle stretches to fill what the caps leave, e.g. caps 10 and 20, middle 30, length 90
 		// gives scale 2.
-		newScale.x = (maxLenght - maxWidth - totalWidth) / minWidth;
+		newScale.x = (maxLenght - startWidth - endWidth) / midWidth;
 		midPoint.localScale = newScale;
 		// Texture tiles with the scale so the middle repeats instead of smearing.
 		_offsetMaterial.mainTextureScale = new Vector2(newScale.x,1f);

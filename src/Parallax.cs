@@ -4,20 +4,20 @@ public class Parallax : MonoBehaviour
 {
     public float speed = 0.5f;
 
-    private Vector2 _networkMaterialOffset = new Vector2(0f, 0);
-    private SpriteRenderer my_material;
+    private Vector2 _materialOffset = new Vector2(0f, 0);
+    private SpriteRenderer spriteRenderer;
 
     private void Start()
     {
-        my_material = GetComponent<SpriteRenderer>();
+        spriteRenderer = GetComponent<SpriteRenderer>();
     }
 
     void Update()
     {
         // The offset is rebuilt from total game time, so changing speed jumps the texture instead
         // of easing.
-        _networkMaterialOffset.x = Time.time * speed;
+        _materialOffset.x = Time.time * speed;
 
-        my_material.material.mainTextureOffset = _networkMaterialOffset;
+        spriteRenderer.material.mainTextureOffset = _materialOffset;
     }
 }
