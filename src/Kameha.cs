@@ -96,9 +96,9 @@ public class Kameha : BaseSkill
 		return false;
 	}
 
-	void SpawnPool(SpawnPool pool1)
+	void SpawnPool(SpawnPool pool)
 	{
-		spawnPool = pool1;	
+		spawnPool = pool;	
 	}
 
 	void PreCast ()

@@ -70,12 +70,12 @@ public class KiBlast : BaseSkill
 		selftrans.position += move;
 	}
 
-	void RayDetect (Vector2 size_)
+	void RayDetect (Vector2 delta)
 	{
 
 		// The ray covers exactly this frame's movement, so fast projectiles cannot skip through
 		// thin colliders.
-		RaycastHit2D _hit = Physics2D.Raycast (selftrans.position, selftrans.right, size_.magnitude, targetMask);
+		RaycastHit2D _hit = Physics2D.Raycast (selftrans.position, selftrans.right, delta.magnitude, targetMask);
 
 		if (_hit) {
 			foundTarget = true;
