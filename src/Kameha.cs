@@ -246,8 +246,8 @@ public class Kameha : BaseSkill
 	void OnDrawGizmos ()
 	{
 		Vector2 _offset = (Vector2)((startPoint.position + endPoint.position) / 2);
-		float dist1 = Vector3.Distance (startPoint.position, endPoint.position);
-		Vector2 _size = new Vector2 (dist1, height);
+		float _dist = Vector3.Distance (startPoint.position, endPoint.position);
+		Vector2 _size = new Vector2 (_dist, height);
 		Gizmos.color = Color.red;
 		Gizmos.matrix = Matrix4x4.TRS (_offset, startPoint.rotation, Vector3.one);
 		Gizmos.DrawWireCube (Vector2.zero, _size);

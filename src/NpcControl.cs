@@ -265,8 +265,8 @@ public class NpcControl : BaseCharacter
 			this.audioHandle.PlaySound(hitData.hitSound);
 			if (this.stateID == StateID.AtkComboStateID)
 			{
-				AtkReloadParam atkVarsParam2 = new AtkReloadParam(true, false);
-				this.currentState.ReloadState(atkVarsParam2);
+				AtkReloadParam atkVarsParam = new AtkReloadParam(true, false);
+				this.currentState.ReloadState(atkVarsParam);
 			}
 		}
 		// A push hit reloads the current state whatever the block or counter outcome.
