@@ -34,7 +34,7 @@ public class BaseCharacter : MonoBehaviour
     [HideInInspector]
     public bool canCounterAtk;
 
-    protected bool deadState2;
+    protected bool _isDead;
     public BasicState currentState;
 
     protected bool inTraining;
@@ -72,7 +72,7 @@ public class BaseCharacter : MonoBehaviour
     {
         get
         {
-            return deadState2;
+            return _isDead;
         }
     }
 
@@ -143,7 +143,7 @@ public class BaseCharacter : MonoBehaviour
         HP = (int)(hp * maxHP);
         // Runs after the HP assignment, so it overrides a dead flag set by OnDead inside the
         // setter.
-        deadState2 = false;
+        _isDead = false;
     }
 
     protected float superKiThreshold;
@@ -179,7 +179,7 @@ public class BaseCharacter : MonoBehaviour
 
     public virtual void OnDead()
     {
-        deadState2 = true;
+        _isDead = true;
         hub.SetHp(0);
     }
     
@@ -220,28 +220,18 @@ public class BaseCharacter : MonoBehaviour
     {
     }
 
-    public StateID CurrentStateId()
-    {
-        return currentState.ID;
-    }
-
-    public void ApplyHitDataIndex(HitDataIndexName index)
-    {
-        currentHitIndex = index;
-    }
-
     /// <summary>
     /// Linear search of the current power level's list. Returns the first entry with a matching
     /// index, or null if there is none.
     /// </summary>
     public HitData GetHitData(HitDataIndexName index)
     {
-        int unit = currentPowerData.hitDataList.Length;
-        for (int zz = 0; zz < unit; zz++)
+        int count = currentPowerData.hitDataList.Length;
+        for (int i = 0; i < count; i++)
         {
-            if (currentPowerData.hitDataList[zz].index == index)
+            if (currentPowerData.hitDataList[i].index == index)
             {
-                return currentPowerData.hitDataList[zz];
+                return currentPowerData.hitDataList[i];
             }
         }
 
@@ -257,55 +247,5 @@ public class BaseCharacter : MonoBehaviour
     public virtual void AlertUltimateMove()
     {
 
-    }
-
-    public CharacterInfo GetPreviousPowerInfo()
-    {
-        return previousPowerData;
-    }
-
-    public void SetHPValue(int value)
-    {
-        HP = value;
-    }
-
-    public bool HasPowerAura()
-    {
-        return showPowerAura;
-    }
-
-    public bool CheckDead()
-    {
-        return isDead;
-    }
-
-    public bool CheckTraining()
-    {
-        return isTraining;
-    }
-
-    public int GetHPValue()
-    {
-        return HP;
-    }
-
-    public bool CheckMaxPowerLevel()
-    {
-        return isMaxPowerLevel;
-    }
-
-    public float GetKiValue()
-    {
-        return KI;
-    }
-
-    public void SetKiValue(float value)
-    {
-        KI = value;
-    }
-
-    public HitData FindHitData(HitDataIndexName index)
-    {
-        return GetHitData(index);
     }
 }

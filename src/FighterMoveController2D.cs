@@ -121,7 +121,7 @@ public class FighterMoveController2D : MonoBehaviour
             _reCheckHorizontalMove(ref deltaMovement);
 
         if (deltaMovement.y != 0)
-            swapCheckGroundMovement(ref deltaMovement);
+            _reCheckVerticalMove(ref deltaMovement);
 
         _trans.Translate(deltaMovement, Space.World);
 
@@ -137,7 +137,7 @@ public class FighterMoveController2D : MonoBehaviour
             _reCheckHorizontalMove(ref deltaMovement);
 
         if (deltaMovement.y != 0)
-            swapCheckGroundMovement(ref deltaMovement);
+            _reCheckVerticalMove(ref deltaMovement);
 
         // Runs after the map clamps, so the enemy check scales the already clamped delta.
         if (deltaMovement.x != 0 || deltaMovement.y != 0)
@@ -165,7 +165,7 @@ public class FighterMoveController2D : MonoBehaviour
             collisionState.right = true;
     }
     public bool hitSky { get { return collisionState.above; } }
-    void swapCheckGroundMovement(ref Vector2 _deltaMovement)
+    void _reCheckVerticalMove(ref Vector2 _deltaMovement)
     {
         Vector2 shallColide = _colider.size * 0.5f;
         bool gotoSky = _deltaMovement.y > 0;
@@ -187,31 +187,6 @@ public class FighterMoveController2D : MonoBehaviour
             if (colideOver < _mapCtr.ground)
                 _deltaMovement.y = _mapCtr.ground - delta;
         }
-    }
-
-    public bool CheckBelow()
-    {
-        return isGrounded;
-    }
-
-    public bool CheckBecameGrounded()
-    {
-        return becameGroundedThisFrame;
-    }
-
-    public bool CheckWasGroundedLastFrame()
-    {
-        return wasGroundedLastFrame;
-    }
-
-    public bool CheckHitWall()
-    {
-        return hitWall;
-    }
-
-    public bool CheckHitSky()
-    {
-        return hitSky;
     }
 
     public bool isGrounded
@@ -240,11 +215,6 @@ public class FighterMoveController2D : MonoBehaviour
         public bool becameGroundedThisFrame;
         public bool wasGroundedLastFrame;
 
-        public bool HasAnyContact()
-        {
-            return hasCollision();
-        }
-
         public bool hasCollision()
         {
             return below || right || left || above;
@@ -254,11 +224,6 @@ public class FighterMoveController2D : MonoBehaviour
         {
             // wasGroundedLastFrame is left untouched, so it survives the per-frame reset.
             right = left = above = below = becameGroundedThisFrame = false;
-        }
-
-        public void ClearFlags()
-        {
-            reset();
         }
     }
 }

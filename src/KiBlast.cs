@@ -70,17 +70,17 @@ public class KiBlast : BaseSkill
 		selftrans.position += move;
 	}
 
-	void RayDetect (Vector2 size_)
+	void RayDetect (Vector2 delta)
 	{
 
 		// The ray covers exactly this frame's movement, so fast projectiles cannot skip through
 		// thin colliders.
-		RaycastHit2D _hit = Physics2D.Raycast (selftrans.position, selftrans.right, size_.magnitude, targetMask);
+		RaycastHit2D _hit = Physics2D.Raycast (selftrans.position, selftrans.right, delta.magnitude, targetMask);
 
 		if (_hit) {
 			foundTarget = true;
 			if (_hit.collider.CompareTag ("KI_BLAST")) {
-				BaseSkill _kb = (BaseSkill)_hit.collider.GetComponent <BaseSkill> ();					
+				BaseSkill _kb = _hit.collider.GetComponent <BaseSkill> ();					
 				if (_kb != null && owner != _kb.GetOwner ()) {
 					// A super projectile can't be cancelled by a normal one; if this one cancels
 					// the other, both are removed.
