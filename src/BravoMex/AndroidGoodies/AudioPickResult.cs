@@ -9,7 +9,7 @@ namespace BravoMex.AndroidGoodies
     ///     This class provides a static method for users to obtain AudioPickResults after
     ///     selecting an audio using the system audio picker
     /// 
-    public class AudioPickResult2
+    public class AudioPickResult
     {
         public string OriginalPath
         {
@@ -83,9 +83,9 @@ namespace BravoMex.AndroidGoodies
         /// Expects one JSON object. "size" is required, and a missing key throws
         /// KeyNotFoundException. Path, name and MIME type are read through JsonUtils.GetStr.
         /// </summary>
-        public static AudioPickResult2 FromJson(string json)
+        public static AudioPickResult FromJson(string json)
         {
-            var audioPickResult = new AudioPickResult2();
+            var audioPickResult = new AudioPickResult();
             var resultJson = (Dictionary<string, object>) Json.Deserialize(json);
             audioPickResult.OriginalPath = JsonUtils.GetStr(resultJson, "originalPath");
             audioPickResult.DisplayName = JsonUtils.GetStr(resultJson, "displayName");

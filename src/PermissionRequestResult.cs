@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using BravoMex.AndroidGoodies;
 using BravoMex.AndroidGoodies.Internal;
 
-internal class PermissionRequestResult2
+internal class PermissionRequestResult
 {
     /// <summary>
     /// Setters are private, so values are fixed once FromJson has built the object.
@@ -45,9 +45,9 @@ internal class PermissionRequestResult2
     /// throws KeyNotFoundException. MiniJSON returns whole numbers as boxed long, so "result" is
     /// unboxed as long before the enum cast. A number outside the enum still casts without error.
     /// </summary>
-    public static PermissionRequestResult2 FromJson(Dictionary<string, object> serialized)
+    public static PermissionRequestResult FromJson(Dictionary<string, object> serialized)
     {
-        return new PermissionRequestResult2
+        return new PermissionRequestResult
         {
             Permission =JsonUtils.GetStr(serialized, "permission"),
             ShouldShowRequestPermissionRationale = (bool) serialized["shouldShowRequestPermissionRationale"],

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 [Serializable]
-public class MusicTrack2
+public class MusicTrack
 {
 	public MusicIndex musicIndex;
 

@@ -8,7 +8,7 @@ namespace BravoMex.AndroidGoodies
     /// <summary>
     /// Setters are private, so a result is only filled in by FromJson.
     /// </summary>
-    public class FilePickerResult2
+    public class FilePickerResult
     {
         public string OriginalPath {get; private set;}
         public string DisplayName {get; private set;}
@@ -48,9 +48,9 @@ namespace BravoMex.AndroidGoodies
         /// Unlike the audio result, "createdAt" is required here. A reply missing it or "size"
         /// throws KeyNotFoundException, and both must be integers, which MiniJSON boxes as long.
         /// </summary>
-        public static FilePickerResult2 FromJson(string json)
+        public static FilePickerResult FromJson(string json)
         {
-            var result = new FilePickerResult2();
+            var result = new FilePickerResult();
             var resultJson = (Dictionary<string, object>)Json.Deserialize(json);
             result.OriginalPath = JsonUtils.GetStr(resultJson, "originalPath");
             result.DisplayName = JsonUtils.GetStr(resultJson, "displayName");
