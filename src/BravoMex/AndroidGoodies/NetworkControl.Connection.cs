@@ -3,7 +3,7 @@ namespace BravoMex.AndroidGoodies
   public static partial class NetworkControl
   {
     // Not Android here: no connection of either type.
-    private static bool AAAAAAAAAAAAAAAAAAt(int connectionType)
+    private static bool IsConnected(int connectionType)
     {
       return false;
     }

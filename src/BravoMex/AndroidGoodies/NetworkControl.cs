@@ -6,7 +6,7 @@ namespace BravoMex.AndroidGoodies
   public static partial class NetworkControl
   {
     /// <summary>
-    /// Connection type codes passed to AAAAAAAAAAAAAAAAAAt by IsWifiConnected and
+    /// Connection type codes passed to IsConnected by IsWifiConnected and
     /// IsMobileConnected.
     /// </summary>
     private const int ConnectionTypeMobile = 0;
@@ -48,12 +48,12 @@ namespace BravoMex.AndroidGoodies
 
     public static bool IsWifiConnected()
     {
-      return AAAAAAAAAAAAAAAAAAt(ConnectionTypeWifi);
+      return IsConnected(ConnectionTypeWifi);
     }
 
     public static bool IsMobileConnected()
     {
-      return AAAAAAAAAAAAAAAAAAt(ConnectionTypeMobile);
+      return IsConnected(ConnectionTypeMobile);
     }
 
     /// <summary>
