@@ -7,7 +7,7 @@ using BravoMex.AndroidGoodies.Internal;
 /// Holds one native reference. Every getter and setter below reads or writes the same field, so a
 /// value set through any of them is seen by all the others.
 /// </summary>
-class JavaObjectHolder2
+class MutableJavaObjectHolder
 {
     AndroidJavaObject javaObject;
 
@@ -23,22 +23,6 @@ class JavaObjectHolder2
     public void SetJavaObject (AndroidJavaObject value)
     {
         javaObject = value;
-    }
-
-    [SpecialName]
-    public AndroidJavaObject GetJavaObjectAlias ()
-    {
-        return javaObject;
-    }
-
-    /// <summary>
-    /// Returns the stored reference itself, not a duplicate. Changes made through it reach the same
-    /// native object as GetJavaObject.
-    /// </summary>
-    [SpecialName]
-    public AndroidJavaObject GetJavaObjectCopy ()
-    {
-        return javaObject;
     }
 }
 
