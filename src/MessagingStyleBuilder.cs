@@ -80,12 +80,6 @@ class ActionBuilder
         return javaObject;
     }
 
-    [SpecialName]
-    public void SetJavaObjectAlias (AndroidJavaObject value)
-    {
-        javaObject = value;
-    }
-
      /// <summary>
      /// Each call sends build to the native builder again and wraps the result in a new Action.
      /// Build and BuildAction send the same call.
@@ -100,20 +94,6 @@ class ActionBuilder
     public BravoMex.AndroidGoodies.Notification.Action BuildAction ()
     {
         return new BravoMex.AndroidGoodies.Notification.Action (JavaObject.CallAJO ("build"));
-    }
-
-     [PublicAPI]
-    public ActionBuilder
-        WithGeneratedRepliesFlag (bool allowGeneratedReplies)
-    {
-        JavaObject.CallAJO ("setAllowGeneratedReplies", allowGeneratedReplies);
-        return this;
-    }
-
-    [SpecialName]
-    public void SetJavaObjectBackup (AndroidJavaObject value)
-    {
-        javaObject = value;
     }
 }
 
@@ -164,13 +144,6 @@ class BigTextStyleBuilder
 
      [PublicAPI]
     public BigTextStyleBuilder WithSummaryText (string text)
-    {
-        JavaObject.CallAJO ("setSummaryText", text);
-        return this;
-    }
-
-     [PublicAPI]
-    public BigTextStyleBuilder WithSummaryTextAlias (string text)
     {
         JavaObject.CallAJO ("setSummaryText", text);
         return this;
@@ -232,15 +205,6 @@ class MessagingStyleBuilder
         return this;
     }
 
-     /// <summary>
-     /// Reads getUserDisplayName, so it returns the same value as GetUserDisplayName.
-     /// </summary>
-     [PublicAPI]
-    public string GetSenderDisplayName ()
-    {
-        return JavaObject.CallStr ("getUserDisplayName");
-    }
-
      [PublicAPI]
     public MessagingStyleBuilder
         WithMessageObject (BravoMex.AndroidGoodies.Notification.MessagingStyle.Message message)
@@ -272,36 +236,8 @@ class MessagingStyleBuilder
     }
 
      [PublicAPI]
-    public bool IsGroupConversationFlag ()
-    {
-        return JavaObject.CallBool ("isGroupConversation");
-    }
-
-     [PublicAPI]
     public MessagingStyleBuilder
         WithConversationTitle (string conversationTitle)
-    {
-        JavaObject.CallAJO ("setConversationTitle", conversationTitle);
-        return this;
-    }
-
-     [PublicAPI]
-    public MessagingStyleBuilder WithGroupConversationFlag
-        (bool isGroupConversation)
-    {
-        JavaObject.CallAJO ("setGroupConversation", isGroupConversation);
-        return this;
-    }
-
-     [PublicAPI]
-    public string GetConversationTitleAlias ()
-    {
-        return JavaObject.CallStr ("getConversationTitle");
-    }
-
-     [PublicAPI]
-    public MessagingStyleBuilder
-        WithConversationTitleAlt (string conversationTitle)
     {
         JavaObject.CallAJO ("setConversationTitle", conversationTitle);
         return this;
@@ -376,14 +312,6 @@ class BigPictureStyleBuilder
     }
 
      [PublicAPI]
-    public BigPictureStyleBuilder
-        WithPicture (Texture2D tex)
-    {
-        JavaObject.CallAJO ("bigPicture", tex.Texture2DToAndroidBitmap ());
-        return this;
-    }
-
-     [PublicAPI]
     public BigPictureStyleBuilder SetBigContentTitle (string title)
     {
         JavaObject.CallAJO ("setBigContentTitle", title);
@@ -405,14 +333,14 @@ class BigPictureStyleBuilder
     }
 
      [PublicAPI]
-    public BigPictureStyleBuilder WithBigContentTitleStyle (string title)
+    public BigPictureStyleBuilder WithBigContentTitle (string title)
     {
         JavaObject.CallAJO ("setBigContentTitle", title);
         return this;
     }
 
      [PublicAPI]
-    public BigPictureStyleBuilder WithSummaryTextStyle (string text)
+    public BigPictureStyleBuilder WithSummaryText (string text)
     {
         JavaObject.CallAJO ("setSummaryText", text);
         return this;
@@ -420,20 +348,6 @@ class BigPictureStyleBuilder
 
      [PublicAPI]
     public BigPictureStyleBuilder WithBigLargeIcon (Texture2D tex)
-    {
-        JavaObject.CallAJO ("bigLargeIcon", tex.Texture2DToAndroidBitmap ());
-        return this;
-    }
-
-     [PublicAPI]
-    public BigPictureStyleBuilder WithSummaryTextAlias (string text)
-    {
-        JavaObject.CallAJO ("setSummaryText", text);
-        return this;
-    }
-
-     [PublicAPI]
-    public BigPictureStyleBuilder WithLargeIcon (Texture2D tex)
     {
         JavaObject.CallAJO ("bigLargeIcon", tex.Texture2DToAndroidBitmap ());
         return this;
