@@ -63,7 +63,7 @@ internal class WifiConfiguration
         return JavaObject.Get<string>("SSID");
     }
 
-    public void SetNetworkIdValue(int value)
+    public void SetNetworkId(int value)
     {
         JavaObject.Set("networkId", value);
     }
@@ -83,7 +83,7 @@ internal class WifiConfiguration
         return JavaObject.Get<string>("FQDN");
     }
 
-    public void SetSsidValue(string value)
+    public void SetSsid(string value)
     {
         JavaObject.Set("SSID", value);
     }
@@ -93,24 +93,9 @@ internal class WifiConfiguration
         return JavaObject.Get<int>("networkId");
     }
 
-    public string GetBssidValue()
+    public string GetBssid()
     {
         return JavaObject.Get<string>("BSSID");
-    }
-
-    public void SetSsidAlt(string value)
-    {
-        JavaObject.Set("SSID", value);
-    }
-
-    public string GetFqdnValue()
-    {
-        return JavaObject.Get<string>("FQDN");
-    }
-
-    public void SetPriorityValue(int value)
-    {
-        JavaObject.Set("priority", value);
     }
 
     [PublicAPI]
