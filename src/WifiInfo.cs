@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Plain holder with no validation. Each Set/Get alias below reads or writes the same
-/// auto-property, so pairs like SetLinkSpeed and SetLinkSpeedInternal are interchangeable.
+/// auto-property, so pairs like SetLinkSpeed and LinkSpeed are interchangeable.
 /// </summary>
 internal class WifiInfo
 {
@@ -44,11 +44,6 @@ internal class WifiInfo
         return MacAddress;
     }
 
-    public void SetLinkSpeedInternal(int value)
-    {
-        LinkSpeed = value;
-    }
-
     public void SetBssid(string value)
     {
         BSSID = value;
@@ -62,11 +57,6 @@ internal class WifiInfo
     public void SetRssi(int value)
     {
         Rssi = value;
-    }
-
-    public string GetMacAddressString()
-    {
-        return MacAddress;
     }
 
     public void SetNetworkId(int value)
@@ -84,11 +74,6 @@ internal class WifiInfo
         IpAddress = value;
     }
 
-    public string GetSsidString()
-    {
-        return SSID;
-    }
-
     public int GetRssi()
     {
         return Rssi;
@@ -99,39 +84,9 @@ internal class WifiInfo
         return NetworkId;
     }
 
-    public void SetMacAddressString(string value)
-    {
-        MacAddress = value;
-    }
-
-    public void SetIpAddressValue(int value)
-    {
-        IpAddress = value;
-    }
-
-    public string GetBssidString()
-    {
-        return BSSID;
-    }
-
-    public void SetSsidString(string value)
-    {
-        SSID = value;
-    }
-
     public int GetLinkSpeed()
     {
         return LinkSpeed;
-    }
-
-    public int GetLinkSpeedValue()
-    {
-        return LinkSpeed;
-    }
-
-    public int GetIpAddressValue()
-    {
-        return IpAddress;
     }
 
     /// <summary>
