@@ -86,22 +86,12 @@ namespace BravoMex.AndroidGoodies
             _javaObject = value;
         }
 
-        public void AssignJavaObject(AndroidJavaObject value)
-        {
-            _javaObject = value;
-        }
-
         public AndroidJavaObject GetJavaObject()
         {
             return _javaObject;
         }
 
         public Notification.BadgeIcon ReadBadgeIconType()
-        {
-            return BadgeIconType;
-        }
-
-        public Notification.BadgeIcon ReadBadgeIcon()
         {
             return BadgeIconType;
         }
@@ -122,11 +112,6 @@ namespace BravoMex.AndroidGoodies
         }
 
         public Texture2D ReadSmallIconTexture()
-        {
-            return SmallIcon;
-        }
-
-        public Texture2D LoadSmallIconTexture()
         {
             return SmallIcon;
         }
