@@ -41,22 +41,7 @@ public class IronSourceError
         return code;
     }
 
-    public int GetCodeValue()
-    {
-        return code;
-    }
-
     public int getCode()
-    {
-        return code;
-    }
-
-    public string GetDescriptionText()
-    {
-        return description;
-    }
-
-    public int GetCodeNumber()
     {
         return code;
     }
