@@ -67,19 +67,6 @@ namespace BravoMex.AndroidGoodies
         }
 
         /// <summary>
-        /// This and GetCreatedAtDate return the same value as GetCreatedAt.
-        /// </summary>
-        public DateTime GetCreatedAtTimestamp()
-        {
-            return CreatedAt;
-        }
-
-        public DateTime GetCreatedAtDate()
-        {
-            return CreatedAt;
-        }
-
-        /// <summary>
         /// Expects one JSON object. "size" is required, and a missing key throws
         /// KeyNotFoundException. Path, name and MIME type are read through JsonUtils.GetStr.
         /// </summary>

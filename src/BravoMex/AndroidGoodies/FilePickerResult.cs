@@ -30,15 +30,6 @@ namespace BravoMex.AndroidGoodies
             return Size;
         }
 
-        /// <summary>
-        /// Returns the same value as GetSize. Since int is a value type, each caller gets its own
-        /// copy.
-        /// </summary>
-        public int GetSizeCopy()
-        {
-            return Size;
-        }
-
         public DateTime GetCreatedAt()
         {
             return CreatedAt;
