@@ -49,11 +49,6 @@ namespace RalraLia.Analytics
 
             FB.ActivateApp();
         }
-
-        private static void OnIntegratedFacebook1()
-        {
-            FB.ActivateApp();
-        }
     }
 
     public class FirebaseTracker : IAnalytics
