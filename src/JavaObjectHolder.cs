@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds one Java object reference; AJO and both getters return that same field.
+/// Holds one Java object reference; AJO and GetJavaObject return that same field.
 /// </summary>
 internal class JavaObjectHolder
 {
@@ -14,11 +14,6 @@ internal class JavaObjectHolder
     }
 
     public AndroidJavaObject GetJavaObject()
-    {
-        return _javaObject;
-    }
-
-    public AndroidJavaObject ReadJavaObject()
     {
         return _javaObject;
     }
