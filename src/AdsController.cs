@@ -239,7 +239,7 @@ public class AdsController : SingletonMono<AdsController>
 
         Scene curScene = SceneManager.GetActiveScene();
         // The cast truncates, so a time scale of 1.5 counts as 1 and 0.5 counts as 0.
-        if ((curScene.buildIndex == 3) && ((int)Time.timeScale == 1) && (Singleton<DailyRewardManager>.I.IsDailyRewardPopupOpen() == false))
+        if ((curScene.buildIndex == SceneIndex.Battle) && ((int)Time.timeScale == 1) && (Singleton<DailyRewardManager>.I.IsDailyRewardPopupOpen() == false))
         {
             
         }

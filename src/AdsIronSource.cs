@@ -243,7 +243,7 @@ public class AdsIronSource : Singleton<AdsIronSource>
         // Hidden when ads are removed, when the daily reward popup is open, or on build index 3
         // while time runs above half speed. For example, timeScale 1 hides it and timeScale 0 lets
         // it show.
-        if (SingletonMono<AdsManager>.I.IsBoughtRemoveAds() || (SceneManager.GetActiveScene().buildIndex == 3 && Time.timeScale > 0.5f) || Singleton<DailyRewardManager>.I.IsDailyRewardPopupOpen())
+        if (SingletonMono<AdsManager>.I.IsBoughtRemoveAds() || (SceneManager.GetActiveScene().buildIndex == SceneIndex.Battle && Time.timeScale > 0.5f) || Singleton<DailyRewardManager>.I.IsDailyRewardPopupOpen())
         {
             return;
         }

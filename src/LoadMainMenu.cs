@@ -60,7 +60,7 @@ public class LoadMainMenu : MonoBehaviour
             yield return null;
         }
         // A banner is shown after every load except scene index 3.
-        if (_index != 3)
+        if (_index != SceneIndex.Battle)
         {
             SingletonMono<AdsManager>.I.ShowBanner();
         }
