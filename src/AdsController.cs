@@ -139,10 +139,6 @@ public class AdsController : SingletonMono<AdsController>
         IronSourceEvents.onBannerAdScreenDismissedEvent += BannerAdClosedEvent;
     }
 
-    private void InterstitialClickedEvent()
-    {
-    }
-
     public void LoadBanner()
     {
         IronSource.Agent.loadBanner(IronSourceBannerSize.BANNER, IronSourceBannerPosition.BOTTOM);
