@@ -9,7 +9,7 @@ namespace BravoMex.AndroidGoodies
     ///     This class provides a static method for users to obtain AudioPickResults after
     ///     selecting an audio using the system audio picker
     /// 
-    public class AudioPickResult2
+    public class AudioPickResult
     {
         public string OriginalPath
         {
@@ -67,25 +67,12 @@ namespace BravoMex.AndroidGoodies
         }
 
         /// <summary>
-        /// This and GetCreatedAtDate return the same value as GetCreatedAt.
-        /// </summary>
-        public DateTime GetCreatedAtTimestamp()
-        {
-            return CreatedAt;
-        }
-
-        public DateTime GetCreatedAtDate()
-        {
-            return CreatedAt;
-        }
-
-        /// <summary>
         /// Expects one JSON object. "size" is required, and a missing key throws
         /// KeyNotFoundException. Path, name and MIME type are read through JsonUtils.GetStr.
         /// </summary>
-        public static AudioPickResult2 FromJson(string json)
+        public static AudioPickResult FromJson(string json)
         {
-            var audioPickResult = new AudioPickResult2();
+            var audioPickResult = new AudioPickResult();
             var resultJson = (Dictionary<string, object>) Json.Deserialize(json);
             audioPickResult.OriginalPath = JsonUtils.GetStr(resultJson, "originalPath");
             audioPickResult.DisplayName = JsonUtils.GetStr(resultJson, "displayName");
