@@ -11,7 +11,7 @@ internal class LocationCallbackProxy
 
 	private void OnLocationChanged(AndroidJavaObject locationObject)
 	{
-		AGGPS.Location location = AGGPS.AAAAAAAAAAAAAAAAAAAAAbh(locationObject);
+		AGGPS.Location location = AGGPS.LocationFromAJO(locationObject);
 		// Runs through GoodiesSceneHelper.Queue instead of being called here. The converted
 		// location is captured for the queued call.
 		GoodiesSceneHelper.Queue(() => _onLocationChanged(location));

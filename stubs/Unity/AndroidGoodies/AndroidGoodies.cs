@@ -61,7 +61,7 @@ namespace BravoMex.AndroidGoodies
             results[0] = (float)(2 * 6371000.0 * Math.Atan2(Math.Sqrt(a), Math.Sqrt(1 - a)));
         }
 
-        public static Location AAAAAAAAAAAAAAAAAAAAAbh(AndroidJavaObject locationObject)
+        public static Location LocationFromAJO(AndroidJavaObject locationObject)
         {
             return null;
         }
